@@ -206,6 +206,9 @@ namespace CNotepad
 
             vasakReapealisriba.Dock = DockStyle.Left;
             ülemineReapealisriba.Dock = DockStyle.Top;
+            // The panel takes the height of its rows from its own layout (Mono sizes an AutoSize
+            // panel by its preferred size instead).
+            ülemineReapealisriba.AutoSize = false;
             paremReapealisriba.Dock = DockStyle.Right;
             alumineReapealisriba.Dock = DockStyle.Bottom;
             // The status bar is docked at the bottom alongside the bottom panel. Both are added to
@@ -216,7 +219,6 @@ namespace CNotepad
             // merge into it.
             MainMenuStrip = m_cMenüüRiba;
             Controls.Add(vasakReapealisriba);
-            Controls.Add(ülemineReapealisriba);
             Controls.Add(paremReapealisriba);
             Controls.Add(alumineReapealisriba);
             Controls.Add(m_cOlekuriba);
@@ -232,6 +234,9 @@ namespace CNotepad
             AsustaVormingRiba();
             AsustaOlekuriba();
             AsustaStandardRiba();
+            // The top panel joins the window only once its strips are filled: a panel that is
+            // already shown lays out each row once, as its strips join (Mono).
+            Controls.Add(ülemineReapealisriba);
 
             // At load no document window is open yet, so the bars start in the "no document"
             // state.

@@ -470,7 +470,7 @@ namespace CNotepad.dialoog
             this.VärvBoks.Name = "VärvBoks";
             this.VärvBoks.Size = new System.Drawing.Size(150, 23);
             this.VärvBoks.TabIndex = 7;
-            this.VärvBoks.Värv = 0u;
+            this.VärvBoks.Värv = 0;
             //
             // FontDlg
             //

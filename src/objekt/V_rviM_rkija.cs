@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 namespace CNotepad.objekt
 {
-	public delegate void VärvKlikkida(int nVärv);
-
 	/// <summary>
 	/// Grid picker laid out top to bottom as an automatic button, a 4x4 colour grid and a custom
 	/// button. Indexes: 0 is automatic, 1 to 16 are grid cells, 17 is custom, -1 is none.

@@ -1,0 +1,44 @@
+using System;
+using System.Windows.Forms;
+using CNotepad.tekst;
+
+namespace CNotepad
+{
+    /// <summary>
+    /// Dokumendiaken: Raami MDI alamaken, mille täidab üks TekstiboksÜmbris.
+    /// </summary>
+    public class Dokument : Form
+    {
+        public Raam m_cRaam;
+        public TekstiboksÜmbris m_cÜmbris;
+
+        public Dokument(Raam cRaam)
+        {
+            m_cRaam = cRaam;
+            m_cÜmbris = new TekstiboksÜmbris(this);
+            m_cÜmbris.Dock = DockStyle.Fill;
+            Controls.Add(m_cÜmbris);
+            Text = m_cÜmbris.m_strTiitel;
+            Activated += new EventHandler(this.Dokument_Activated);
+            Shown += new EventHandler(this.Dokument_Activated);
+            FormClosing += new FormClosingEventHandler(this.Dokument_FormClosing);
+        }
+
+        /// <summary>
+        /// The text box takes the focus, so typing reaches it and the bars follow it.
+        /// </summary>
+        private void Dokument_Activated(object sender, EventArgs e)
+        {
+            m_cÜmbris.Focus();
+        }
+
+        /// <summary>
+        /// Sulge answers true to keep the window open: the Cancel of the unsaved-changes question,
+        /// also when Raam itself closes.
+        /// </summary>
+        private void Dokument_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = m_cÜmbris.Sulge();
+        }
+    }
+}
