@@ -1,0 +1,142 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using CNotepad;
+using CNotepad.tekst;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CNotepad.Tests
+{
+    /// <summary>
+    /// Drives the program as a person would: Raam shown, menu items clicked, keys and mouse sent to
+    /// the text box through its own event methods, modal windows answered.
+    /// </summary>
+    static class Abi
+    {
+        public static Raam LooRaam()
+        {
+            Raam cRaam = new Raam();
+            cRaam.Show();
+            Application.DoEvents();
+            return cRaam;
+        }
+
+        public static void Sulge(Raam cRaam)
+        {
+            foreach (Form f in cRaam.MdiChildren)
+            {
+                Väli<bool>(((Dokument)f).m_cÜmbris, "m_bSalvestatud", true);
+            }
+            cRaam.Close();
+            cRaam.Dispose();
+            Application.DoEvents();
+        }
+
+        public static ToolStripItem Menüü(Raam cRaam, string strMenüü, int nIndeks)
+        {
+            return ((ToolStripMenuItem)cRaam.MainMenuStrip.Items[strMenüü]).DropDownItems[nIndeks];
+        }
+
+        public static ToolStrip Riba(Raam cRaam, string strNimi)
+        {
+            return Väli<ToolStrip>(cRaam, strNimi);
+        }
+
+        public static Dokument Uus(Raam cRaam)
+        {
+            Menüü(cRaam, "Fail", 0).PerformClick();
+            Application.DoEvents();
+            return (Dokument)cRaam.ActiveMdiChild;
+        }
+
+        public static T Väli<T>(object o, string strNimi)
+        {
+            return (T)o.GetType().GetField(strNimi, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        public static void Väli<T>(object o, string strNimi, T väärtus)
+        {
+            o.GetType().GetField(strNimi, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, väärtus);
+        }
+
+        static void Kutsu(object o, string strMeetod, object argument)
+        {
+            typeof(Control).GetMethod(strMeetod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { argument });
+        }
+
+        public static void Kirjuta(TekstiboksÜmbris cÜmbris, string strTekst)
+        {
+            foreach (char c in strTekst)
+            {
+                if (c == '\n') Klahv(cÜmbris, Keys.Enter);
+                else if (c == '\t') Klahv(cÜmbris, Keys.Tab);
+                else Kutsu(cÜmbris, "OnKeyPress", new KeyPressEventArgs(c));
+            }
+        }
+
+        public static void Klahv(TekstiboksÜmbris cÜmbris, Keys klahv)
+        {
+            Kutsu(cÜmbris, "OnKeyDown", new KeyEventArgs(klahv));
+        }
+
+        public static void Hiir(Control cVaade, string strMeetod, Point pt, int nKlõpse = 1)
+        {
+            Kutsu(cVaade, strMeetod, new MouseEventArgs(MouseButtons.Left, nKlõpse, pt.X, pt.Y, 0));
+        }
+
+        /// <summary>The document's text, enters as '¶' and pictures as '\x0001'.</summary>
+        public static string Tekst(TekstiboksÜmbris cÜmbris)
+        {
+            string s = "";
+            foreach (PARAGRAAF p in cÜmbris.m_arrPARAGRAAF)
+            {
+                foreach (ELEMENT e in p.m_arrELEMENT)
+                {
+                    if (e is ELMÄRK) s += ((ELMÄRK)e).m_sMärk;
+                    else if (e is ELTAB) s += '\t';
+                    else if (e is ELENTER) s += '¶';
+                    else s += '\x0001';
+                }
+            }
+            return s;
+        }
+
+        /// <summary>
+        /// Runs tegevus while a timer answers the modal window it opens with vastus, and returns
+        /// the text of that window (a message box's message, or a form's caption).
+        /// </summary>
+        public static string Vasta(Action tegevus, Action<Form> vastus)
+        {
+            string strTekst = null;
+            Timer t = new Timer();
+            t.Interval = 50;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.Modal && f.Visible && strTekst == null)
+                    {
+                        FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        strTekst = fi != null ? (string)fi.GetValue(f) : f.Text;
+                        t.Stop();
+                        vastus(f);
+                        return;
+                    }
+                }
+            };
+            t.Start();
+            tegevus();
+            t.Stop();
+            t.Dispose();
+            return strTekst;
+        }
+
+        public static string Vasta(Action tegevus, DialogResult tulemus = DialogResult.OK)
+        {
+            return Vasta(tegevus, f => f.DialogResult = tulemus);
+        }
+    }
+}
