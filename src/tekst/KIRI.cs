@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace CNotepad.tekst
@@ -23,6 +24,12 @@ namespace CNotepad.tekst
         /// A Win32 colour value; 0x0FFFFFFF means automatic, the window text colour.
         /// </summary>
         public int m_nKirjavärv = 0x0FFFFFFF;
+
+        /// <summary>
+        /// One Font for each typeface, size and style, kept: under Mono the handle Font.ToHfont
+        /// gives is the Font's own, valid only while the Font lives.
+        /// </summary>
+        private static Dictionary<string, Font> g_arrKirjad = new Dictionary<string, Font>();
 
         public object Clone()
         {
@@ -69,15 +76,26 @@ namespace CNotepad.tekst
                 fSuurus = fSuurus * 2 / 3;
             }
 
+            string strVõti = m_strKirjatüüp + "|" + fSuurus + "|" + stiil;
+            Font cKiri;
+            if (g_arrKirjad.TryGetValue(strVõti, out cKiri))
+            {
+                return cKiri;
+            }
             foreach (FontFamily cPere in Raam.g_FontKogumik.Families)
             {
                 if (cPere.Name == m_strKirjatüüp)
                 {
-                    return new Font(cPere, fSuurus, stiil);
+                    cKiri = new Font(cPere, fSuurus, stiil);
                 }
             }
             // A typeface the program does not bundle is asked from the system by name.
-            return new Font(m_strKirjatüüp, fSuurus, stiil);
+            if (cKiri == null)
+            {
+                cKiri = new Font(m_strKirjatüüp, fSuurus, stiil);
+            }
+            g_arrKirjad[strVõti] = cKiri;
+            return cKiri;
         }
 
         /// <summary>

@@ -8,7 +8,10 @@
  *  - an HDC from Graphics.GetHdc() is that Graphics' own GpGraphics, marked busy until
  *    ReleaseHdc; GdipCreateFromHDC gives a usable GpGraphics on the same surface (for a printer's
  *    PostScript surface it gives the busy one back, which is then released while drawing);
- *  - a font from Font.ToHfont() is the Font's own GpFont (never freed here: a clone is kept);
+ *  - a font from Font.ToHfont() is the Font's own GpFont, never freed here. As GDI does with a
+ *    logical font, the DC takes the installed font of that face name, size and style (the
+ *    sans-serif family where none is installed): fonts added to a PrivateFontCollection reach
+ *    neither GDI on Windows nor libgdiplus' text metrics;
  *  - a bitmap from Bitmap.GetHbitmap() is a GpBitmap clone that the caller owns; once selected
  *    into a compatible DC, DeleteObject disposes of it;
  *  - brushes, pens and compatible DCs are this library's own objects.
@@ -28,7 +31,12 @@ GpStatus GdipCreateFromHDC(void *hdc, GpGraphics **graphics);
 GpStatus GdipDeleteGraphics(GpGraphics *graphics);
 GpStatus GdipGetDC(GpGraphics *graphics, void **hdc);
 GpStatus GdipReleaseDC(GpGraphics *graphics, void *hdc);
-GpStatus GdipCloneFont(GpFont *font, GpFont **clone);
+GpStatus GdipCreateFontFamilyFromName(const WCHAR *name, void *collection, GpFontFamily **family);
+GpStatus GdipGetGenericFontFamilySansSerif(GpFontFamily **family);
+GpStatus GdipGetFamilyName(GpFontFamily *family, WCHAR *name, int language);
+GpStatus GdipCreateFont(GpFontFamily *family, float size, int style, int unit, GpFont **font);
+GpStatus GdipGetFontSize(GpFont *font, float *size);
+GpStatus GdipGetFontUnit(GpFont *font, int *unit);
 GpStatus GdipDeleteFont(GpFont *font);
 GpStatus GdipGetFamily(GpFont *font, GpFontFamily **family);
 GpStatus GdipDeleteFontFamily(GpFontFamily *family);
@@ -217,6 +225,24 @@ static void fill(GpGraphics *g, COLORREF color, int x, int y, int w, int h)
     GdipDeleteBrush(brush);
 }
 
+static void installed_font(GpFont *font, GpFont **installed)
+{
+    GpFontFamily *family;
+    WCHAR name[32];
+    float size;
+    int style, unit;
+    GdipGetFamily(font, &family);
+    GdipGetFamilyName(family, name, 0);
+    GdipDeleteFontFamily(family);
+    GdipGetFontSize(font, &size);
+    GdipGetFontStyle(font, &style);
+    GdipGetFontUnit(font, &unit);
+    if (GdipCreateFontFamilyFromName(name, NULL, &family) != 0)
+        GdipGetGenericFontFamilySansSerif(&family);
+    GdipCreateFont(family, size, style, unit, installed);
+    GdipDeleteFontFamily(family);
+}
+
 void *SelectObject(void *hdc, void *h)
 {
     Obj *d = dc(hdc), *o = find_own(h);
@@ -244,7 +270,7 @@ void *SelectObject(void *hdc, void *h)
         GdipDeleteFont(d->font);
     d->font = NULL;
     d->font_handle = h;
-    GdipCloneFont(h, &d->font);
+    installed_font(h, &d->font);
     return previous;
 }
 

@@ -14,6 +14,17 @@ namespace CNotepad.Tests
     /// Drives the program as a person would: Raam shown, menu items clicked, keys and mouse sent to
     /// the text box through its own event methods, modal windows answered.
     /// </summary>
+    /// <summary>Each test gets a shown Raam, closed again after it.</summary>
+    public abstract class RaamiTest : IDisposable
+    {
+        protected readonly Raam m_cRaam = Abi.LooRaam();
+
+        public void Dispose()
+        {
+            Abi.Sulge(m_cRaam);
+        }
+    }
+
     static class Abi
     {
         public static Raam LooRaam()
