@@ -145,6 +145,42 @@ namespace CNotepad.Tests
             return strTekst;
         }
 
+        /// <summary>Answers Mono's open or save dialog with a file name.</summary>
+        public static void FailiDialoog(Form f, string strFail)
+        {
+            foreach (Control c in Kõik(f))
+            {
+                if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = strFail;
+            }
+            foreach (Control c in Kõik(f))
+            {
+                if (c is Button && (c.Text.Replace("&", "") == "Open" || c.Text.Replace("&", "") == "Save"))
+                {
+                    ((Button)c).PerformClick();
+                    return;
+                }
+            }
+        }
+
+        public static System.Collections.Generic.IEnumerable<Control> Kõik(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control kk in Kõik(k)) yield return kk;
+            }
+        }
+
+        /// <summary>Clicks the named button of a dialog after setting its named boxes.</summary>
+        public static void Täida(Form f, string strNupp, params string[] arrVäljad)
+        {
+            for (int i = 0; i < arrVäljad.Length; i += 2)
+            {
+                Väli<Control>(f, arrVäljad[i]).Text = arrVäljad[i + 1];
+            }
+            Väli<Button>(f, strNupp).PerformClick();
+        }
+
         public static string Vasta(Action tegevus, DialogResult tulemus = DialogResult.OK)
         {
             return Vasta(tegevus, f => f.DialogResult = tulemus);
