@@ -73,6 +73,12 @@ namespace CNotepad.Tests
             o.GetType().GetField(strNimi, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, väärtus);
         }
 
+        /// <summary>Calls a private handler of the program, as the event it is hooked to would.</summary>
+        public static void Käsitle(object o, string strMeetod, params object[] arrArgumendid)
+        {
+            o.GetType().GetMethod(strMeetod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, arrArgumendid);
+        }
+
         static void Kutsu(object o, string strMeetod, object argument)
         {
             typeof(Control).GetMethod(strMeetod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { argument });
@@ -116,24 +122,26 @@ namespace CNotepad.Tests
         }
 
         /// <summary>
-        /// Runs tegevus while a timer answers the modal window it opens with vastus, and returns
-        /// the text of that window (a message box's message, or a form's caption).
+        /// Runs tegevus while a timer answers the modal windows it opens, in turn, with vastused;
+        /// returns the text of each (a message box's message, or a form's caption).
         /// </summary>
-        public static string Vasta(Action tegevus, Action<Form> vastus)
+        public static System.Collections.Generic.List<string> Vasta(Action tegevus, params Action<Form>[] vastused)
         {
-            string strTekst = null;
+            var arrTekstid = new System.Collections.Generic.List<string>();
+            var arrVastatud = new System.Collections.Generic.List<Form>();
             Timer t = new Timer();
             t.Interval = 50;
             t.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms)
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
                 {
-                    if (f.Modal && f.Visible && strTekst == null)
+                    Form f = Application.OpenForms[i];
+                    if (f.Modal && f.Visible && !arrVastatud.Contains(f) && arrVastatud.Count < vastused.Length)
                     {
+                        arrVastatud.Add(f);
                         FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        strTekst = fi != null ? (string)fi.GetValue(f) : f.Text;
-                        t.Stop();
-                        vastus(f);
+                        arrTekstid.Add(fi != null ? (string)fi.GetValue(f) : f.Text);
+                        vastused[arrVastatud.Count - 1](f);
                         return;
                     }
                 }
@@ -142,7 +150,18 @@ namespace CNotepad.Tests
             tegevus();
             t.Stop();
             t.Dispose();
-            return strTekst;
+            return arrTekstid;
+        }
+
+        public static string Vasta(Action tegevus, DialogResult tulemus = DialogResult.OK)
+        {
+            var arrTekstid = Vasta(tegevus, f => f.DialogResult = tulemus);
+            return arrTekstid.Count > 0 ? arrTekstid[0] : null;
+        }
+
+        public static Action<Form> Nupp(DialogResult tulemus)
+        {
+            return f => f.DialogResult = tulemus;
         }
 
         /// <summary>Answers Mono's open or save dialog with a file name.</summary>
@@ -179,11 +198,6 @@ namespace CNotepad.Tests
                 Väli<Control>(f, arrVäljad[i]).Text = arrVäljad[i + 1];
             }
             Väli<Button>(f, strNupp).PerformClick();
-        }
-
-        public static string Vasta(Action tegevus, DialogResult tulemus = DialogResult.OK)
-        {
-            return Vasta(tegevus, f => f.DialogResult = tulemus);
         }
     }
 }
