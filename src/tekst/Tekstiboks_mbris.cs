@@ -2669,6 +2669,14 @@ namespace CNotepad.tekst
             }
             return base.IsInputKey(keyData);
         }
+        /// <summary>
+        /// Every character is input for the text box, so a letter never reaches a menu as its
+        /// mnemonic (Mono hands the characters a control does not claim to the menus).
+        /// </summary>
+        protected override bool IsInputChar(char charCode)
+        {
+            return true;
+        }
         public void VormindaKiri()
         {
             ELEMENT cElement = TooValitudElement();
