@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using CNotepad.tekst;
 
@@ -22,6 +23,7 @@ namespace CNotepad
             Activated += new EventHandler(this.Dokument_Activated);
             Shown += new EventHandler(this.Dokument_Activated);
             FormClosing += new FormClosingEventHandler(this.Dokument_FormClosing);
+            FormClosed += new FormClosedEventHandler(this.Dokument_FormClosed);
         }
 
         /// <summary>
@@ -39,6 +41,18 @@ namespace CNotepad
         private void Dokument_FormClosing(object sender, FormClosingEventArgs e)
         {
             e.Cancel = m_cÜmbris.Sulge();
+        }
+
+        /// <summary>
+        /// Mono raises no MdiChildActivate when the last document closes: the window raises it
+        /// then, so Raam returns the bars to the no-document state.
+        /// </summary>
+        private void Dokument_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (m_cRaam.ActiveMdiChild == null)
+            {
+                typeof(Form).GetMethod("OnMdiChildActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_cRaam, new object[] { EventArgs.Empty });
+            }
         }
     }
 }

@@ -20,6 +20,8 @@ namespace CNotepad.Tests
             Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 3).PerformClick(), DialogResult.No);
             Application.DoEvents();
             Assert.Empty(m_cRaam.MdiChildren);
+            Assert.False(Abi.Menüü(m_cRaam, "Fail", 5).Enabled);
+            Assert.Equal("", Abi.Riba(m_cRaam, "m_cVormingRiba").Items[0].Text);
             Abi.Uus(m_cRaam);
             Abi.Menüü(m_cRaam, "Fail", 13).PerformClick();
             Assert.False(m_cRaam.Visible);
