@@ -46,7 +46,7 @@ GpStatus GdipGetCellAscent(GpFontFamily *family, int style, uint16_t *ascent);
 GpStatus GdipGetCellDescent(GpFontFamily *family, int style, uint16_t *descent);
 GpStatus GdipGetLineSpacing(GpFontFamily *family, int style, uint16_t *spacing);
 GpStatus GdipStringFormatGetGenericTypographic(GpStringFormat **format);
-GpStatus GdipCloneStringFormat(GpStringFormat *format, GpStringFormat **clone);
+GpStatus GdipGetStringFormatFlags(GpStringFormat *format, int *flags);
 GpStatus GdipSetStringFormatFlags(GpStringFormat *format, int flags);
 GpStatus GdipDeleteStringFormat(GpStringFormat *format);
 GpStatus GdipMeasureString(GpGraphics *graphics, const WCHAR *text, int length, GpFont *font,
@@ -182,12 +182,14 @@ static uint32_t argb(COLORREF c)
     return 0xFF000000u | ((c & 0xFF) << 16) | (c & 0xFF00) | ((c >> 16) & 0xFF);
 }
 
+/* libgdiplus hands out a new generic typographic format on each call: the caller deletes it */
 static GpStringFormat *typographic(void)
 {
-    GpStringFormat *generic, *format;
-    GdipStringFormatGetGenericTypographic(&generic);
-    GdipCloneStringFormat(generic, &format);
-    GdipSetStringFormatFlags(format, MEASURE_TRAILING_SPACES);
+    GpStringFormat *format;
+    int flags;
+    GdipStringFormatGetGenericTypographic(&format);
+    GdipGetStringFormatFlags(format, &flags);
+    GdipSetStringFormatFlags(format, flags | MEASURE_TRAILING_SPACES);
     return format;
 }
 
