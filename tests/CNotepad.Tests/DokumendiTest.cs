@@ -88,6 +88,16 @@ namespace CNotepad.Tests
             Abi.Hiir(cÜmbris.m_cVaade, "OnMouseDoubleClick", pt, 2);
             cÜmbris.KopeeriLõikelauda();
             Assert.Equal("def", Clipboard.GetText());
+
+            Abi.Kirjuta(cÜmbris, new string('\n', 60));
+            Assert.True(cÜmbris.m_cVertKerimisriba.Value > 0);
+            int nAll = cÜmbris.m_cVertKerimisriba.Value;
+            Abi.Hiir(cÜmbris, "OnMouseWheel", Point.Empty, 0);                          // delta 0 scrolls down
+            Assert.Equal(System.Math.Min(nAll + 5, cÜmbris.m_cVertKerimisriba.Maximum), cÜmbris.m_cVertKerimisriba.Value);
+            cÜmbris.m_cVertKerimisriba.Value = 3;
+            typeof(Control).GetMethod("OnMouseWheel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(cÜmbris, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120) });
+            Assert.Equal(0, cÜmbris.m_cVertKerimisriba.Value);                                    // clamped at the top
         }
 
         [Fact]
