@@ -35,8 +35,11 @@ namespace CNotepad.Tests
             Assert.StartsWith("CNOTEPAD1000", File.ReadAllText(strFail));
             Assert.EndsWith(Path.GetFileName(strFail), cÜmbris.m_strTiitel);
 
-            TekstiboksÜmbris cAvatud = Abi.Uus(m_cRaam).m_cÜmbris;
-            cAvatud.AvaFailist(strFail);
+            Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 1).PerformClick(), f => Abi.FailiDialoog(f, strFail));
+            Dokument cDok = (Dokument)m_cRaam.ActiveMdiChild;
+            TekstiboksÜmbris cAvatud = cDok.m_cÜmbris;
+            Assert.NotSame(cÜmbris, cAvatud);
+            Assert.Equal(cAvatud.m_strTiitel, cDok.Text);
             Assert.Equal("Üks\tkaks¶kolm\x0001¶", Abi.Tekst(cAvatud));
             Assert.Equal(2, cAvatud.m_arrPARAGRAAF.Count);
             foreach (PARAGRAAF p in cAvatud.m_arrPARAGRAAF)
