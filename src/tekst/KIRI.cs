@@ -59,8 +59,8 @@ namespace CNotepad.tekst
         }
 
         /// <summary>
-        /// The font at nSuum percent, from the bundled family of that name. With bIndeks a
-        /// superscript or subscript comes at two thirds of the size.
+        /// The font at nSuum percent, of the family of that name. With bIndeks a superscript or
+        /// subscript comes at two thirds of the size.
         /// </summary>
         public Font TooKiri(int nSuum, bool bIndeks)
         {
@@ -82,18 +82,9 @@ namespace CNotepad.tekst
             {
                 return cKiri;
             }
-            foreach (FontFamily cPere in Raam.g_FontKogumik.Families)
-            {
-                if (cPere.Name == m_strKirjatüüp)
-                {
-                    cKiri = new Font(cPere, fSuurus, stiil);
-                }
-            }
-            // A typeface the program does not bundle is asked from the system by name.
-            if (cKiri == null)
-            {
-                cKiri = new Font(m_strKirjatüüp, fSuurus, stiil);
-            }
+            // The family is asked by name from the installed fonts, where the program's bundled fonts
+            // are installed too: libgdiplus draws the faces of a PrivateFontCollection as empty boxes.
+            cKiri = new Font(m_strKirjatüüp, fSuurus, stiil);
             g_arrKirjad[strVõti] = cKiri;
             return cKiri;
         }
