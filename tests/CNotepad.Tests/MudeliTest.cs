@@ -112,6 +112,9 @@ namespace CNotepad.Tests
             Assert.Equal(31 * 2 * 2 / 3f, f.Size, 3);
             Assert.Equal(FontStyle.Italic, f.Style);
             Assert.Equal(31 * 2f, k.TooKiri(200, false).Size, 3);
+            using (Bitmap bm = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bm))                     // a face libgdiplus can draw
+                Assert.True(g.MeasureString("WWW", new KIRI().TooKiri(100, false)).Width > 2 * g.MeasureString("iii", new KIRI().TooKiri(100, false)).Width);
         }
 
         [Fact]
