@@ -21,8 +21,16 @@ namespace CNotepad.tekst
             m_nShiftKursor = nShiftKursor;
         }
 
-        public KOOPIA(KOOPIA cKoopia) : this(cKoopia.m_arrPARAGRAAF, cKoopia.m_strTegevus, cKoopia.m_nKursor, cKoopia.m_nShiftKursor)
+        /// <summary>
+        /// A snapshot's paragraphs are never handed out (UuendaDokument puts in a fresh copy), so
+        /// the copy shares them.
+        /// </summary>
+        public KOOPIA(KOOPIA cKoopia)
         {
+            m_arrPARAGRAAF = cKoopia.m_arrPARAGRAAF;
+            m_strTegevus = cKoopia.m_strTegevus;
+            m_nKursor = cKoopia.m_nKursor;
+            m_nShiftKursor = cKoopia.m_nShiftKursor;
         }
 
         /// <summary>
