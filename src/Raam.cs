@@ -989,42 +989,42 @@ namespace CNotepad
             ToolStripMenuItem cFailMenüü = new ToolStripMenuItem("&Fail");
             cFailMenüü.Name = "Fail";
             ToolStripMenuItem cFailUusÜksus = new ToolStripMenuItem("&Uus");
-            cFailMenüü.DropDownItems.Add(cFailUusÜksus);
             // Ctrl+U is also assigned to "Tee uuesti" below. Which item answers the key is left to
             // the menu's own shortcut handling.
             cFailUusÜksus.ShortcutKeys = Keys.Control | Keys.U;
+            cFailMenüü.DropDownItems.Add(cFailUusÜksus);
             cFailUusÜksus.Click += new EventHandler(this.FailUusÜksus_Click);
             ToolStripMenuItem cFailAvaÜksus = new ToolStripMenuItem("&Ava...");
-            cFailMenüü.DropDownItems.Add(cFailAvaÜksus);
             cFailAvaÜksus.ShortcutKeys = Keys.Control | Keys.A;
+            cFailMenüü.DropDownItems.Add(cFailAvaÜksus);
             cFailAvaÜksus.Click += new EventHandler(this.FailAvaÜksus_Click);
             // Separators count as drop-down items. The Fail indexes used elsewhere are 0 new, 1
             // open, 3 close, 5 save, 6 save as, 8 page setup, 10 preview, 11 print, 13 exit.
             cFailMenüü.DropDownItems.Add(new ToolStripSeparator());
             ToolStripMenuItem cFailSulgeÜksus = new ToolStripMenuItem("&Sulge");
-            cFailMenüü.DropDownItems.Add(cFailSulgeÜksus);
             cFailSulgeÜksus.ShortcutKeys = Keys.Control | Keys.C;
+            cFailMenüü.DropDownItems.Add(cFailSulgeÜksus);
             cFailSulgeÜksus.Click += new EventHandler(this.FailSulgeÜksus_Click);
             cFailMenüü.DropDownItems.Add(new ToolStripSeparator());
             ToolStripMenuItem cFailSalvestaÜksus = new ToolStripMenuItem("S&alvesta");
-            cFailMenüü.DropDownItems.Add(cFailSalvestaÜksus);
             cFailSalvestaÜksus.ShortcutKeys = Keys.Control | Keys.S;
+            cFailMenüü.DropDownItems.Add(cFailSalvestaÜksus);
             cFailSalvestaÜksus.Click += new EventHandler(this.FailSalvestaÜksus_Click);
             ToolStripMenuItem cFailSalvestaNimegaÜksus = new ToolStripMenuItem("Salvesta &nimega...");
             cFailMenüü.DropDownItems.Add(cFailSalvestaNimegaÜksus);
             cFailSalvestaNimegaÜksus.Click += new EventHandler(this.FailSalvestaNimegaÜksus_Click);
             cFailMenüü.DropDownItems.Add(new ToolStripSeparator());
             ToolStripMenuItem cLeheküljeHäälestusÜksus = new ToolStripMenuItem("&Lehekülje häälestus...");
-            cFailMenüü.DropDownItems.Add(cLeheküljeHäälestusÜksus);
             cLeheküljeHäälestusÜksus.ShortcutKeys = Keys.Control | Keys.L;
+            cFailMenüü.DropDownItems.Add(cLeheküljeHäälestusÜksus);
             cLeheküljeHäälestusÜksus.Click += new EventHandler(this.FailLeheküljeHäälestusÜksus_Click);
             cFailMenüü.DropDownItems.Add(new ToolStripSeparator());
             ToolStripMenuItem cFailPrindiEelvaadeÜksus = new ToolStripMenuItem("Prindi &eelvaade");
             cFailMenüü.DropDownItems.Add(cFailPrindiEelvaadeÜksus);
             cFailPrindiEelvaadeÜksus.Click += new EventHandler(this.FailPrindiEelvaadeÜksus_Click);
             ToolStripMenuItem cFailPrindiÜksus= new ToolStripMenuItem("&Prindi...");
-            cFailMenüü.DropDownItems.Add(cFailPrindiÜksus);
             cFailPrindiÜksus.ShortcutKeys = Keys.Control | Keys.P;
+            cFailMenüü.DropDownItems.Add(cFailPrindiÜksus);
             cFailPrindiÜksus.Click += new EventHandler(this.FailPrindiÜksus_Click);
             cFailMenüü.DropDownItems.Add(new ToolStripSeparator());
             ToolStripMenuItem cFailVäljuÜksus = new ToolStripMenuItem("&Välju");
@@ -1037,27 +1037,27 @@ namespace CNotepad
             ToolStripMenuItem cRedigeeriMenüü = new ToolStripMenuItem("&Redigeeri");
             cRedigeeriMenüü.Name = "Redigeeri";
             ToolStripMenuItem cRedigeeriVõtaTagasiÜksus = new ToolStripMenuItem("&Võta tagasi");
-            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriVõtaTagasiÜksus);
             cRedigeeriVõtaTagasiÜksus.ShortcutKeys = Keys.Control | Keys.T;
+            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriVõtaTagasiÜksus);
             cRedigeeriVõtaTagasiÜksus.Click += new EventHandler(this.RedigeeriVõtaTagasiÜksus_Click);
             ToolStripMenuItem cRedigeeriTeeUuestiÜksus = new ToolStripMenuItem("&Tee uuesti");
-            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriTeeUuestiÜksus);
             cRedigeeriTeeUuestiÜksus.ShortcutKeys = Keys.Control | Keys.U;
+            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriTeeUuestiÜksus);
             cRedigeeriTeeUuestiÜksus.Click += new EventHandler(this.RedigeeriTeeUuestiÜksus_Click);
             // Redigeeri indexes: 0 undo, 1 redo, 3 cut, 4 copy, 5 paste, 6 delete, 8 select all,
             // 10 find, 11 replace.
             cRedigeeriMenüü.DropDownItems.Add(new ToolStripSeparator());
             ToolStripMenuItem cRedigeeriLõikaÜksus = new ToolStripMenuItem("&Lõika");
-            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriLõikaÜksus);
             cRedigeeriLõikaÜksus.ShortcutKeys = Keys.Control | Keys.I;
+            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriLõikaÜksus);
             cRedigeeriLõikaÜksus.Click += new EventHandler(this.RedigeeriLõikaÜksus_Click);
             ToolStripMenuItem cRedigeeriKopeeriÜksus = new ToolStripMenuItem("&Kopeeri");
-            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriKopeeriÜksus);
             cRedigeeriKopeeriÜksus.ShortcutKeys = Keys.Control | Keys.Insert;
+            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriKopeeriÜksus);
             cRedigeeriKopeeriÜksus.Click += new EventHandler(this.RedigeeriKopeeriÜksus_Click);
             ToolStripMenuItem cRedigeeriKleebiÜksus = new ToolStripMenuItem("Kl&eebi");
-            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriKleebiÜksus);
             cRedigeeriKleebiÜksus.ShortcutKeys = Keys.Shift | Keys.Insert;
+            cRedigeeriMenüü.DropDownItems.Add(cRedigeeriKleebiÜksus);
             cRedigeeriKleebiÜksus.Click += new EventHandler(this.RedigeeriKleebiÜksus_Click);
             ToolStripMenuItem cRedigeeriKustutaÜksus = new ToolStripMenuItem("K&ustuta");
             cRedigeeriMenüü.DropDownItems.Add(cRedigeeriKustutaÜksus);

@@ -51,6 +51,16 @@ namespace CNotepad.Tests
         }
 
         [Fact]
+        public void Kiirklahv_jõuab_tekstikastist_menüü_käsuni()
+        {
+            TekstiboksÜmbris cÜmbris = Abi.Uus(m_cRaam).m_cÜmbris;
+            Abi.Kirjuta(cÜmbris, "tere");
+            Message m = Message.Create(cÜmbris.Handle, 0x0100, (System.IntPtr)(Keys.Control | Keys.T), System.IntPtr.Zero);
+            cÜmbris.PreProcessControlMessage(ref m);
+            Assert.Equal("¶", Abi.Tekst(cÜmbris));
+        }
+
+        [Fact]
         public void Lõika_kopeeri_ja_kleebi_tekst_pilt_ja_segu()
         {
             TekstiboksÜmbris cÜmbris = Abi.Uus(m_cRaam).m_cÜmbris;
