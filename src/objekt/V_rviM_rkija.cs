@@ -107,8 +107,9 @@ namespace CNotepad.objekt
 				m_nValitud = 0;
 				SätiVärv();
 				if(VärvKlikkidaSündmus != null) VärvKlikkidaSündmus(Värv);
-				// Disposing the parent closes the drop-down host, so the picker cannot be reused
-				// after a choice.
+				// The parent drop-down is closed, which gives back the keyboard it holds, and then
+				// disposed, so the picker cannot be reused after a choice.
+				SulgeMenüü();
 				this.Parent.Dispose();
 			}
 			else if(m_rKohandatud.Contains(e.Location))
@@ -126,6 +127,7 @@ namespace CNotepad.objekt
 				
 				SätiVärv();
 				if(VärvKlikkidaSündmus != null) VärvKlikkidaSündmus(Värv);
+				SulgeMenüü();
 				this.Parent.Dispose();
 			}
 			else
@@ -137,6 +139,7 @@ namespace CNotepad.objekt
 						m_nValitud = i + 1;
 						SätiVärv();
 						if(VärvKlikkidaSündmus != null) VärvKlikkidaSündmus(Värv);
+						SulgeMenüü();
 						this.Parent.Dispose();
 						return;
 					}
@@ -252,17 +255,30 @@ namespace CNotepad.objekt
 								SätiVärv();
 							}
 							if(VärvKlikkidaSündmus != null) VärvKlikkidaSündmus(Värv);
+							SulgeMenüü();
 							this.Parent.Dispose();
 						}
 						else if(m_nValitud != -1)
 						{
 							SätiVärv();
 							if(VärvKlikkidaSündmus != null) VärvKlikkidaSündmus(Värv);
+							SulgeMenüü();
 							this.Parent.Dispose();
 						}
 						break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Closes the parent drop-down as its Escape key does. Under Mono only that path gives
+		/// back the keyboard the open drop-down holds: after Close alone, the next key or click
+		/// is sent to the disposed drop-down and the program ends.
+		/// </summary>
+		private void SulgeMenüü()
+		{
+			Message m = Message.Create(this.Parent.Handle, 0x0100, (IntPtr)Keys.Escape, IntPtr.Zero);
+			this.Parent.PreProcessMessage(ref m);
 		}
 
 		private void VärviMärkija_MouseLeave(object sender, EventArgs e)

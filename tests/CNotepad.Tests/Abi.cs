@@ -104,6 +104,32 @@ namespace CNotepad.Tests
             Kutsu(cVaade, strMeetod, new MouseEventArgs(MouseButtons.Left, nKlõpse, pt.X, pt.Y, 0));
         }
 
+        /// <summary>The colour picker in the open drop-down, the strip that holds the keyboard (Mono).</summary>
+        public static CNotepad.objekt.VärviMärkija Märkija()
+        {
+            ToolStripDropDown cMenüü = (ToolStripDropDown)typeof(Application).GetProperty("KeyboardCapture", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            return (CNotepad.objekt.VärviMärkija)((ToolStripControlHost)cMenüü.Items[0]).Control;
+        }
+
+        /// <summary>
+        /// Runs a modal message loop, as the program's own, over one key message: a loop that still
+        /// hands keys to a disposed drop-down ends here as it ends the program.
+        /// </summary>
+        public static void Pumpa()
+        {
+            Assembly a = typeof(Form).Assembly;
+            Type tMsg = a.GetType("System.Windows.Forms.Msg");
+            Form f = new Form();
+            f.Shown += (s, e) =>
+            {
+                a.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), tMsg, typeof(IntPtr), typeof(IntPtr) }, null)
+                    .Invoke(null, new object[] { f.Handle, Enum.ToObject(tMsg, 0x100), (IntPtr)Keys.ShiftKey, IntPtr.Zero });
+                f.BeginInvoke(new Action(f.Close));
+            };
+            f.ShowDialog();
+            f.Dispose();
+        }
+
         /// <summary>The document's text, enters as '¶' and pictures as '\x0001'.</summary>
         public static string Tekst(TekstiboksÜmbris cÜmbris)
         {

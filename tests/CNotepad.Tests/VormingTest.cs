@@ -45,33 +45,31 @@ namespace CNotepad.Tests
             Assert.False(Kiri(cÜmbris, 0).m_bÜlaindeks);
             cRiba.Items[3].PerformClick();
             Assert.False(Kiri(cÜmbris, 1).m_bPaks);
-            Abi.Käsitle(m_cRaam, "Märkija_VärvKlikkidaSündmus1", 0x0000FF);
-            Abi.Käsitle(m_cRaam, "Märkija_VärvKlikkidaSündmus2", 0x00FF00);
-            Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), Kiri(cÜmbris, 0).TooKirjavärv().ToArgb());
-            Assert.Equal(0x00FF00, cÜmbris.m_arrPARAGRAAF[0].m_arrELEMENT[1].m_nEsiletõst);
+        }
+
+        /// <summary>Clicks grid cell nRuut of the open picker, or its automatic button for -1.</summary>
+        static void ValiRuut(int nRuut)
+        {
+            VärviMärkija cMärkija = Abi.Märkija();
+            Rectangle r = nRuut < 0 ? new Rectangle(2, 2, 1, 1) : Abi.Väli<Rectangle[]>(cMärkija, "m_arrRuut")[nRuut];
+            Abi.Hiir(cMärkija, "OnMouseUp", new Point(r.X + 1, r.Y + 1));
+            Abi.Pumpa();
         }
 
         [Fact]
-        public void Värvimärkija_annab_klõpsatud_ruudu_või_automaatse_värvi()
+        public void Värvinupud_avavad_märkija_ja_programm_jätkab_pärast_valikut()
         {
-            foreach (bool bTaust in new[] { false, true })
-            {
-                VärviMärkija cMärkija = new VärviMärkija(bTaust);
-                Panel cHost = new Panel();
-                cHost.Controls.Add(cMärkija);
-                int nVärv = -1;
-                cMärkija.VärvKlikkidaSündmus += v => nVärv = v;
-                cMärkija.Värv = 0x0000FF;
-                Rectangle[] arrRuut = Abi.Väli<Rectangle[]>(cMärkija, "m_arrRuut");
-                Abi.Hiir(cMärkija, "OnMouseUp", new Point(arrRuut[5].X + 1, arrRuut[5].Y + 1));
-                Assert.Equal(ColorTranslator.ToWin32(Color.FromArgb(255, 0, 0)), nVärv);
-                Assert.True(cHost.IsDisposed);
-                cMärkija = new VärviMärkija(bTaust);
-                new Panel().Controls.Add(cMärkija);
-                cMärkija.VärvKlikkidaSündmus += v => nVärv = v;
-                Abi.Hiir(cMärkija, "OnMouseUp", new Point(5, 5));
-                Assert.Equal(0x0FFFFFFF, nVärv);
-            }
+            TekstiboksÜmbris cÜmbris = Kirjutatud("ab");
+            ToolStrip cRiba = Abi.Riba(m_cRaam, "m_cVormingRiba");
+            cRiba.Items[17].PerformClick();
+            ValiRuut(5);
+            Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), Kiri(cÜmbris, 0).TooKirjavärv().ToArgb());
+            cRiba.Items[16].PerformClick();
+            ValiRuut(9);
+            Assert.Equal(0x00FF00, cÜmbris.m_arrPARAGRAAF[0].m_arrELEMENT[1].m_nEsiletõst);
+            cRiba.Items[17].PerformClick();
+            ValiRuut(-1);
+            Assert.Equal(0x0FFFFFFF, Kiri(cÜmbris, 1).m_nKirjavärv);
         }
 
         [Fact]
@@ -87,7 +85,8 @@ namespace CNotepad.Tests
                 Abi.Väli<ComboBox>(f, "KirjasuurusLiitboks").Text = "0";
                 Abi.Väli<CheckBox>(f, "LäbikriipsutusMärkeruut").Checked = true;
                 Abi.Väli<CheckBox>(f, "AlaindeksMärkeruut").Checked = true;
-                Abi.Väli<VärvLiitboks>(f, "VärvBoks").Värv = 0x000080;
+                Abi.Hiir(Abi.Väli<VärvLiitboks>(f, "VärvBoks"), "OnMouseDown", Point.Empty);
+                ValiRuut(4);
                 strTeade = Abi.Vasta(() => Abi.Väli<Button>(f, "OKNupp").PerformClick());
                 Assert.Equal(DialogResult.None, f.DialogResult);
                 Abi.Väli<ComboBox>(f, "KirjasuurusLiitboks").Text = "18";
