@@ -1226,9 +1226,9 @@ namespace CNotepad.tekst
             }
         }
         /// <summary>
-        /// A single selected picture goes out as a plain image. An all-text selection goes out as
-        /// plain text with enters as \n. Anything mixing pictures uses the "NOTE" format, which
-        /// keeps pictures and text together.
+        /// A single selected picture goes out as an image and as "NOTE". An all-text selection goes
+        /// out as plain text with enters as \n. Anything mixing pictures uses the "NOTE" format,
+        /// which keeps pictures and text together.
         /// </summary>
         public void KopeeriLõikelauda()
         {
@@ -1248,7 +1248,14 @@ namespace CNotepad.tekst
                 if (nAlgus == nLõpp - 1 && cValitudElement.GetType() == typeof(ELPILT))
                 {
                     Clipboard.Clear();
-                    Clipboard.SetImage(((ELPILT)cValitudElement).m_bmKujutis);
+                    // The image for other programs, and beside it the same picture in the "NOTE"
+                    // format, which Kleebi takes first.
+                    DataObject cAndmed = new DataObject();
+                    cAndmed.SetImage(((ELPILT)cValitudElement).m_bmKujutis);
+                    LÕIKELAUD cPilt = new LÕIKELAUD();
+                    cPilt.Lisa(((ELPILT)cValitudElement).m_bmKujutis);
+                    cAndmed.SetData("NOTE", cPilt);
+                    Clipboard.SetDataObject(cAndmed);
                 }
                 else if (nAlgus != nLõpp)
                 {

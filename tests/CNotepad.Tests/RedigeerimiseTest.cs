@@ -81,23 +81,25 @@ namespace CNotepad.Tests
             Abi.Menüü(m_cRaam, "Redigeeri", 5).PerformClick();
             Assert.Equal("x\x0001¶ab¶cdab¶cd¶", Abi.Tekst(cÜmbris));
 
-            // the picture alone goes out as an image, with text it goes out as "NOTE"
+            // the picture alone goes out as an image and pastes back, with text it goes out as "NOTE"
             Abi.Klahv(cÜmbris, Keys.Control | Keys.Home);
             Abi.Klahv(cÜmbris, Keys.Right);
             Abi.Klahv(cÜmbris, Keys.Shift | Keys.Right);
             cÜmbris.KopeeriLõikelauda();
             Assert.True(Clipboard.ContainsImage());
+            Abi.Klahv(cÜmbris, Keys.End);
+            Abi.Menüü(m_cRaam, "Redigeeri", 5).PerformClick();
+            Assert.Equal("x\x0001\x0001¶ab¶cdab¶cd¶", Abi.Tekst(cÜmbris));
+            Assert.Equal(new Size(4, 3), cÜmbris.m_arrPARAGRAAF[0].m_arrELEMENT[2].m_cSuurus);
             Abi.Klahv(cÜmbris, Keys.Control | Keys.Home);
-            Abi.Klahv(cÜmbris, Keys.Shift | Keys.Right);
-            Abi.Klahv(cÜmbris, Keys.Shift | Keys.Right);
-            Abi.Klahv(cÜmbris, Keys.Shift | Keys.Right);
+            for (int i = 0; i < 4; i++) Abi.Klahv(cÜmbris, Keys.Shift | Keys.Right);
             Abi.Menüü(m_cRaam, "Redigeeri", 3).PerformClick();
             Assert.Equal("ab¶cdab¶cd¶", Abi.Tekst(cÜmbris));
             LÕIKELAUD cTagasi = (LÕIKELAUD)Clipboard.GetData("NOTE");
-            Assert.Equal(3, cTagasi.Üldarv);
+            Assert.Equal(4, cTagasi.Üldarv);
             Assert.Equal('x', cTagasi.TooObjekt(0));
-            Assert.IsType<Bitmap>(cTagasi.TooObjekt(1));
-            Assert.Equal('\n', cTagasi.TooObjekt(2));
+            Assert.IsType<Bitmap>(cTagasi.TooObjekt(2));
+            Assert.Equal('\n', cTagasi.TooObjekt(3));
         }
 
         [Fact]
