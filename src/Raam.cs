@@ -1437,11 +1437,11 @@ namespace CNotepad
                 else
                     fPrintimisteKordaja = fPildisageduseResolutsioon / fPrinteriResolutsioon;
                 // Leiab baasmõõdud leheküljele printeriga
-                int nLeheküljeLaius = (int)((m_PD.DefaultPageSettings.PrintableArea.Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrintimisteKordaja);
+                int nLeheküljeLaius = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrintimisteKordaja);
                 // The usable area is the printable area minus both margins and twice the hard
                 // margin, scaled by the ratio. Example: width 850, margins 100 + 100, HardMarginX
                 // 25 gives 850 - 250 = 600, and 600 × 6.25 = 3750.
-                int nLeheküljeKõrgus = (int)((m_PD.DefaultPageSettings.PrintableArea.Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrintimisteKordaja);
+                int nLeheküljeKõrgus = (int)((PrinditavAla(m_PD.DefaultPageSettings).Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrintimisteKordaja);
                 // The ratio as a percentage, passed as the copy's scale. Example: 6.25 gives 625.
                 // The cast drops any fraction.
                 int nPrindisuurus = (int)(fPrintimisteKordaja * 100);
@@ -1488,9 +1488,9 @@ namespace CNotepad
                     else
                         fPrinting = fImageResolution / fPrinterResolution;
                     // Leiab baasmõõdud leheküljele printeriga
-                    int nLeheküljeLaius2 = (int)((m_PD.DefaultPageSettings.PrintableArea.Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrinting);
+                    int nLeheküljeLaius2 = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrinting);
                     // The same formula is applied again with the settings as left by the dialog.
-                    int nLeheküljeKõrgus2 = (int)((m_PD.DefaultPageSettings.PrintableArea.Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrinting);
+                    int nLeheküljeKõrgus2 = (int)((PrinditavAla(m_PD.DefaultPageSettings).Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrinting);
                     int nPrindisuurus2 = (int)(fPrinting * 100);
                     // Lisab dokumendi paragraafid printklassile
                     m_PRINT.TeeKoopia(((Dokument)ActiveMdiChild).m_cÜmbris.m_arrPARAGRAAF, nPrindisuurus2);
@@ -1505,6 +1505,8 @@ namespace CNotepad
                     // Print then runs BeginPrint and one PrintPage per page on m_PD.
                     cPrintDlg.PrinterSettings.MaximumPage = m_PRINT.m_arrLEHEALA.Count;
                     // Prindib dokumendi
+                    // To the printer: a preview leaves its own controller on m_PD (Mono).
+                    m_PD.PrintController = new StandardPrintController();
                     m_PD.Print();
 
                     #endregion
@@ -1542,9 +1544,9 @@ namespace CNotepad
                 else
                     fPrinting = fImageResolution / fPrinterResolution;
                 // Leiab baasmõõdud leheküljele printeriga
-                int nLeheküljeLaius = (int)((m_PD.DefaultPageSettings.PrintableArea.Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrinting);
+                int nLeheküljeLaius = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrinting);
                 // The same layout as in Prindi, without a page-range dialog.
-                int nLeheküljeKõrgus = (int)((m_PD.DefaultPageSettings.PrintableArea.Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrinting);
+                int nLeheküljeKõrgus = (int)((PrinditavAla(m_PD.DefaultPageSettings).Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrinting);
                 int nPrindisuurus = (int)(fPrinting * 100);
                 // Lisab dokumendi paragraafid printklassile
                 m_PRINT.TeeKoopia(((Dokument)ActiveMdiChild).m_cÜmbris.m_arrPARAGRAAF, nPrindisuurus);
@@ -1555,8 +1557,23 @@ namespace CNotepad
                 // Lisab printklassile suurendusteguri
                 m_PRINT.m_fSuum = fPrinting;
                 // Avab printide eelvaate
+                // Mono's preview renders through a preview controller left on m_PD, if any: each
+                // preview starts from a printing one, which it replaces with its own.
+                m_PD.PrintController = new StandardPrintController();
                 cPrintDlg.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// The page's printable area, or the paper where the printer reports none (Mono's 0x0).
+        /// </summary>
+        private static RectangleF PrinditavAla(PageSettings cLeht)
+        {
+            if (cLeht.PrintableArea.Width > 0 && cLeht.PrintableArea.Height > 0)
+            {
+                return cLeht.PrintableArea;
+            }
+            return new RectangleF(0, 0, cLeht.PaperSize.Width, cLeht.PaperSize.Height);
         }
 
         /// <summary>

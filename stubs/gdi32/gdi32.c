@@ -62,8 +62,15 @@ GpStatus GdipDrawLine(GpGraphics *graphics, GpPen *pen, float x1, float y1, floa
 GpStatus GdipDrawImageRectRectI(GpGraphics *graphics, GpImage *image, int dx, int dy, int dw, int dh,
     int sx, int sy, int sw, int sh, int unit, void *attributes, void *callback, void *data);
 GpStatus GdipDisposeImage(GpImage *image);
+GpStatus GdipGetDpiX(GpGraphics *graphics, float *dpi);
+GpStatus GdipSaveGraphics(GpGraphics *graphics, unsigned int *state);
+GpStatus GdipRestoreGraphics(GpGraphics *graphics, unsigned int state);
+GpStatus GdipSetPageUnit(GpGraphics *graphics, int unit);
+GpStatus GdipResetWorldTransform(GpGraphics *graphics);
+GpStatus GdipScaleWorldTransform(GpGraphics *graphics, float sx, float sy, int order);
 
 #define UNIT_PIXEL 2
+#define UNIT_POINT 3
 #define MEASURE_TRAILING_SPACES 0x0800
 #define TRANSPARENT 1
 #define OPAQUE 2
@@ -158,22 +165,33 @@ static Obj *dc(void *hdc)
     return d;
 }
 
+static unsigned int printer_state;
+
 static GpGraphics *begin(void *hdc)
 {
     GpGraphics *g = NULL;
+    float dpi;
     if (find_own(hdc) || GdipCreateFromHDC(hdc, &g) != 0)
         return NULL;
-    if (g == hdc)
+    if (g == hdc) {
+        /* a printer's surface counts in points: as on a printer DC, one unit is one printer dot */
         GdipReleaseDC(g, hdc);
+        GdipSaveGraphics(g, &printer_state);
+        GdipGetDpiX(g, &dpi);
+        GdipSetPageUnit(g, UNIT_PIXEL);
+        GdipResetWorldTransform(g);
+        GdipScaleWorldTransform(g, 72 / dpi, 72 / dpi, 0);
+    }
     return g;
 }
 
 static void end(GpGraphics *g, void *hdc)
 {
     void *h;
-    if (g == hdc)
+    if (g == hdc) {
+        GdipRestoreGraphics(g, printer_state);
         GdipGetDC(g, &h);
-    else
+    } else
         GdipDeleteGraphics(g);
 }
 
@@ -241,6 +259,11 @@ static void installed_font(GpFont *font, GpFont **installed)
     GdipGetFontUnit(font, &unit);
     if (GdipCreateFontFamilyFromName(name, NULL, &family) != 0)
         GdipGetGenericFontFamilySansSerif(&family);
+    /* a logical font's height is in the screen's pixels, whatever DC it is selected into */
+    if (unit == UNIT_POINT) {
+        size = size * 96 / 72;
+        unit = UNIT_PIXEL;
+    }
     GdipCreateFont(family, size, style, unit, installed);
     GdipDeleteFontFamily(family);
 }

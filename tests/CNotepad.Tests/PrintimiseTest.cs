@@ -1,6 +1,10 @@
 using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using CNotepad.tekst;
@@ -8,26 +12,46 @@ using Xunit;
 
 namespace CNotepad.Tests
 {
-    /// <summary>Needs the PDF printer of the README (.ci/run sets it up).</summary>
+    /// <summary>Needs the PDF printer of the README and pdftotext (.ci/run sets them up).</summary>
     public class PrintimiseTest : RaamiTest
     {
         [Fact]
-        public void Häälestus_prindi_ja_eelvaade_kirjutavad_pdf_faili_ja_näitavad_lehti()
+        public void Eelvaade_kaks_korda_ja_siis_prindi_annavad_ühe_lehe_ja_ühe_pdf_faili()
         {
             TekstiboksÜmbris cÜmbris = Abi.Uus(m_cRaam).m_cÜmbris;
-            Abi.Kirjuta(cÜmbris, "Prinditav");
+            Abi.Kirjuta(cÜmbris, "Esimene lõik\nTeine lõik\nKolmas lõik");
             Assert.Equal(new[] { "Page Setup" }, Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 8).PerformClick(), Abi.Nupp(DialogResult.Cancel)));
 
             string strKaust = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             Directory.CreateDirectory(strKaust);
-            int nEnne = Directory.GetFiles(strKaust, "*.pdf").Length;
+            string[] arrEnne = Directory.GetFiles(strKaust, "*.pdf");
+            for (int i = 0; i < 2; i++)
+            {
+                PreviewPageInfo[] arrLehed = null;
+                Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 10).PerformClick(), f =>
+                {
+                    Application.DoEvents();
+                    arrLehed = Abi.Väli<PreviewPageInfo[]>(Abi.Kõik(f).OfType<PrintPreviewControl>().First(), "page_infos");
+                    f.Close();
+                });
+                Assert.Single(arrLehed);
+            }
             Assert.Equal(new[] { "Print" }, Abi.Vasta(() => Abi.Riba(m_cRaam, "m_cStandardRiba").Items[12].PerformClick(),
                 f => Abi.Kõik(f).OfType<Button>().First(b => b.Text == "OK").PerformClick()));
-            for (int i = 0; i < 100 && Directory.GetFiles(strKaust, "*.pdf").Length == nEnne; i++) Thread.Sleep(200);
-            Assert.Equal(nEnne + 1, Directory.GetFiles(strKaust, "*.pdf").Length);
-            Form cEelvaade = null;
-            Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 10).PerformClick(), f => { cEelvaade = f; Application.DoEvents(); f.Close(); });
-            Assert.IsType<PrintPreviewDialog>(cEelvaade);
+            Assert.Equal(1, Abi.Väli<PrintDocument>(m_cRaam, "m_PD").PrinterSettings.MaximumPage);
+            for (int i = 0; i < 100 && Directory.GetFiles(strKaust, "*.pdf").Length == arrEnne.Length; i++) Thread.Sleep(200);
+            Thread.Sleep(1000);
+            string[] arrUued = Directory.GetFiles(strKaust, "*.pdf").Except(arrEnne).ToArray();
+            Assert.Single(arrUued);
+            Process p = Process.Start(new ProcessStartInfo("pdftotext", "-bbox \"" + arrUued[0] + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            string strTekst = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            Assert.Equal(1, Regex.Matches(strTekst, "<page ").Count);
+            MatchCollection arrSõnad = Regex.Matches(strTekst, "<word xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\".*>(.*)</word>");
+            Assert.Equal("Teine", arrSõnad[2].Groups[3].Value);
+            // the left margin of an inch (72 pt), and rows of a 12 pt font
+            Assert.InRange(double.Parse(arrSõnad[0].Groups[1].Value, CultureInfo.InvariantCulture), 70, 80);
+            Assert.InRange(double.Parse(arrSõnad[2].Groups[2].Value, CultureInfo.InvariantCulture) - double.Parse(arrSõnad[0].Groups[2].Value, CultureInfo.InvariantCulture), 12, 16);
         }
     }
 }
