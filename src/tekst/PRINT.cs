@@ -69,6 +69,28 @@ namespace CNotepad.tekst
         /// </summary>
         public void Joonista(Graphics g, Point ptAlgus, int nSuum, int nLeht)
         {
+            // The page is laid out in the printer's dots, at the screen's resolution times m_fSuum.
+            // A page of another resolution (Mono's preview: a hundredth of an inch a pixel) gets
+            // the page drawn at the printer's and scaled onto it, as a printer's DC would show it.
+            Bitmap bmEkraan = new Bitmap(1, 1);
+            Graphics gEkraan = Graphics.FromImage(bmEkraan);
+            float fDpi = gEkraan.DpiX * m_fSuum;
+            gEkraan.Dispose();
+            bmEkraan.Dispose();
+            if (Math.Abs(g.DpiX - fDpi) >= 1)
+            {
+                SizeF cLeht = g.VisibleClipBounds.Size;
+                using (Bitmap bmLeht = new Bitmap((int)(cLeht.Width * fDpi / 100), (int)(cLeht.Height * fDpi / 100)))
+                {
+                    bmLeht.SetResolution(fDpi, fDpi);
+                    using (Graphics gLeht = Graphics.FromImage(bmLeht))
+                    {
+                        Joonista(gLeht, ptAlgus, nSuum, nLeht);
+                    }
+                    g.DrawImage(bmLeht, new RectangleF(PointF.Empty, cLeht));
+                }
+                return;
+            }
             IntPtr hdc = g.GetHdc();
             KIRI cKiri = null;
             IntPtr hFont = IntPtr.Zero;

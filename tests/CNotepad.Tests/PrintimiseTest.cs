@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Globalization;
 using System.Drawing.Printing;
 using System.IO;
@@ -27,14 +28,19 @@ namespace CNotepad.Tests
             string[] arrEnne = Directory.GetFiles(strKaust, "*.pdf");
             for (int i = 0; i < 2; i++)
             {
-                PreviewPageInfo[] arrLehed = null;
+                int nLehti = 0, nVasak = 0;
                 Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 10).PerformClick(), f =>
                 {
                     Application.DoEvents();
-                    arrLehed = Abi.Väli<PreviewPageInfo[]>(Abi.Kõik(f).OfType<PrintPreviewControl>().First(), "page_infos");
+                    PreviewPageInfo[] arrLehed = Abi.Väli<PreviewPageInfo[]>(Abi.Kõik(f).OfType<PrintPreviewControl>().First(), "page_infos");
+                    nLehti = arrLehed.Length;
+                    Bitmap bmLeht = (Bitmap)arrLehed[0].Image;
+                    nVasak = Enumerable.Range(0, 400).First(x => Enumerable.Range(90, 60).Any(y => bmLeht.GetPixel(x, y).R < 128));
                     f.Close();
                 });
-                Assert.Single(arrLehed);
+                Assert.Equal(1, nLehti);
+                // the text starts at the inch of margin, 100 pixels into the preview's page
+                Assert.InRange(nVasak, 95, 115);
             }
             Assert.Equal(new[] { "Print" }, Abi.Vasta(() => Abi.Riba(m_cRaam, "m_cStandardRiba").Items[12].PerformClick(),
                 f => Abi.Kõik(f).OfType<Button>().First(b => b.Text == "OK").PerformClick()));
