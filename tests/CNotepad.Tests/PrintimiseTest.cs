@@ -52,7 +52,7 @@ namespace CNotepad.Tests
             Process p = Process.Start(new ProcessStartInfo("pdftotext", "-bbox \"" + arrUued[0] + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
             string strTekst = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
-            Assert.Equal(1, Regex.Matches(strTekst, "<page ").Count);
+            Assert.Single(Regex.Matches(strTekst, "<page ").Cast<Match>());
             MatchCollection arrSõnad = Regex.Matches(strTekst, "<word xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\".*>(.*)</word>");
             Assert.Equal("Teine", arrSõnad[2].Groups[3].Value);
             // the left margin of an inch (72 pt), and rows of a 12 pt font
