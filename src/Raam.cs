@@ -96,11 +96,11 @@ namespace CNotepad
             // default namespace gives the "CNotepad." prefix.
             byte[] data = GetFontResourceBytes(typeof(Programm).Assembly, fontResourceName);
             // AddMemoryFont needs a pointer to unmanaged memory, so the managed bytes are copied
-            // into a CoTaskMem block of the same length.
+            // into a CoTaskMem block of the same length. The collection reads the font from that
+            // block as long as it lives, and it lives as long as the program, so it is not freed.
             IntPtr p = Marshal.AllocCoTaskMem(data.Length);
             Marshal.Copy(data, 0, p, data.Length);
             privateFontCollection.AddMemoryFont(p, data.Length);
-            Marshal.FreeCoTaskMem(p);
         }
 
         /// <summary>
@@ -1561,6 +1561,7 @@ namespace CNotepad
                 // preview starts from a printing one, which it replaces with its own.
                 m_PD.PrintController = new StandardPrintController();
                 cPrintDlg.ShowDialog();
+                cPrintDlg.Dispose();
             }
         }
 

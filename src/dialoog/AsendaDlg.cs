@@ -104,11 +104,12 @@ namespace CNotepad.dialoog
 		}
 
 		/// <summary>
-		/// Cancelling the close keeps the form alive for reuse. This also applies when the
-		/// application itself closes, so the owner must dispose of the form.
+		/// Cancelling a user's close keeps the form alive for reuse. Any other close (the
+		/// application exiting, Windows shutting down) goes ahead.
 		/// </summary>
 		private void AsendaDlg_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			if (e.CloseReason != CloseReason.UserClosing) return;
 			this.Hide();
 			e.Cancel = true;
 		}

@@ -140,7 +140,8 @@ namespace CNotepad.dialoog
                 SizeF eelvaadeSuurus = g.MeasureString("AbCcDd", eelvaadeKirifont);
 
                 Size EelvaadePaneeliSuurus = this.EelvaadePaneel.ClientSize;
-                g.DrawString("AbCcDd", eelvaadeKirifont, new SolidBrush(kiri.TooKirjavärv()), new PointF((EelvaadePaneeliSuurus.Width - eelvaadeSuurus.Width) / 2, (EelvaadePaneeliSuurus.Height - eelvaadeSuurus.Height) / 2));
+                using (SolidBrush eelvaadePintsel = new SolidBrush(kiri.TooKirjavärv()))
+                    g.DrawString("AbCcDd", eelvaadeKirifont, eelvaadePintsel, new PointF((EelvaadePaneeliSuurus.Width - eelvaadeSuurus.Width) / 2, (EelvaadePaneeliSuurus.Height - eelvaadeSuurus.Height) / 2));
             }
         }
 

@@ -57,11 +57,13 @@ namespace CNotepad.dialoog
         }
 
         /// <summary>
-        /// Closing only hides the form, so one instance keeps its search text and options between
-        /// openings.
+        /// A user's close only hides the form, so one instance keeps its search text and options
+        /// between openings. Any other close (the application exiting, Windows shutting down) goes
+        /// ahead.
         /// </summary>
         private void OtsiDlg_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing) return;
             Hide();
             e.Cancel = true;
         }

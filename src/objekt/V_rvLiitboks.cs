@@ -128,7 +128,8 @@ namespace CNotepad.objekt
 
 			System.Windows.Forms.ControlPaint.DrawComboButton(g, rNupp, ButtonState.Normal);
 
-			g.FillRectangle(new SolidBrush(Color.FromArgb(255, 255, 255)), rTekst);
+			using(SolidBrush cValge = new SolidBrush(Color.FromArgb(255, 255, 255)))
+				g.FillRectangle(cValge, rTekst);
 
 			// The automatic sentinel shows as text, since it has no colour to fill.
 			if(m_nVärv == 0x0FFFFFFF)
@@ -142,7 +143,8 @@ namespace CNotepad.objekt
 			else
 			{
 				Color clColor = System.Drawing.ColorTranslator.FromWin32(m_nVärv);
-				g.FillRectangle(new SolidBrush(clColor), new Rectangle(rTekst.Left + 2, rTekst.Top + 2, rTekst.Width - 4, rTekst.Height - 4));
+				using(SolidBrush cPintsel = new SolidBrush(clColor))
+					g.FillRectangle(cPintsel, new Rectangle(rTekst.Left + 2, rTekst.Top + 2, rTekst.Width - 4, rTekst.Height - 4));
 			}
 
 			if(Focused)

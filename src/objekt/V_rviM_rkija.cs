@@ -358,7 +358,8 @@ namespace CNotepad.objekt
 			}
 			else
 			{
-				g.FillRectangle(new SolidBrush(clVärv), rRuut);
+				using(SolidBrush cPintsel = new SolidBrush(clVärv))
+					g.FillRectangle(cPintsel, rRuut);
 			}
 			
 			// Hover styling wins over selection styling when both apply to one cell.

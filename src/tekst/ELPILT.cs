@@ -42,6 +42,13 @@ namespace CNotepad.tekst
             int nReaKõrgus,
             bool bValitud)
         {
+            // A picture with no bitmap, or zoomed to under one pixel, takes no space and has
+            // nothing to draw; a bitmap of that size cannot be made.
+            if (this.m_cSuurus.Width == 0 || this.m_cSuurus.Height == 0)
+            {
+                return;
+            }
+
             // Mis on reaalne joonistuskoht?
 
             Point ptTemp = new Point(this.m_ptPositsioon.X + ptNihe.X, this.m_ptPositsioon.Y + ptNihe.Y);
@@ -76,6 +83,8 @@ namespace CNotepad.tekst
                     new Rectangle(0, 0, m_cSuurus.Width, m_cSuurus.Height),
                     0, 0, m_bmKujutis.Width, m_bmKujutis.Height, GraphicsUnit.Pixel,
                     iAttributes);
+                gTemp.Dispose();
+                iAttributes.Dispose();
 
                 // Joonistame kujutise
                 IntPtr pDC = hDC;
@@ -91,6 +100,7 @@ namespace CNotepad.tekst
                 WIN32.SelectObject(pTmp, pTree);
                 WIN32.DeleteDC(pTmp);
                 WIN32.DeleteObject(pTemp2);
+                bTemp.Dispose();
             }
             else
             {
@@ -103,6 +113,7 @@ namespace CNotepad.tekst
                     this.m_bmKujutis,
                     new Rectangle(0, 0, m_cSuurus.Width, m_cSuurus.Height),
                         0, 0, m_bmKujutis.Width, m_bmKujutis.Height, GraphicsUnit.Pixel);
+                gTemp.Dispose();
 
                 // Joonistame selle
                 IntPtr pDC = hDC;
@@ -115,6 +126,7 @@ namespace CNotepad.tekst
                 WIN32.SelectObject(pTmp, pTree);
                 WIN32.DeleteDC(pTmp);
                 WIN32.DeleteObject(pTemp2);
+                bTemp.Dispose();
             }
         }
     }

@@ -239,13 +239,16 @@ namespace CNotepad.tekst
         /// <summary>
         /// Every edit is bracketed by a KoopiaMiinus snapshot before it and a KoopiaPluss snapshot
         /// after it. Undo restores the before state and redo the after state, so the two lists must
-        /// always be pushed in matching pairs.
+        /// always be pushed in matching pairs. A new edit starts a new branch, so the undone edits
+        /// can no longer be redone.
         /// </summary>
         private void KoopiaMiinus(string strTegevus)
         {
             // Closing an open typing burst first pushes its after snapshot, so the burst's pair is
             // complete before this new before snapshot starts the next pair.
             LõpetaKirjutamine();
+            m_arrUUESTITEGEMAmiinus.Clear();
+            m_arrUUESTITEGEMApluss.Clear();
             if (m_arrTAGASIVÕTMAmiinus.Count == m_nMaksKoopia)
             {
                 m_arrTAGASIVÕTMAmiinus.RemoveAt(0);
@@ -1624,6 +1627,7 @@ namespace CNotepad.tekst
                             Graphics g = Graphics.FromImage(pilt2);
                             g.DrawImage(pilt1, new Point(0, 0));
                             g.Dispose();
+                            pilt1.Dispose();
                             ELEMENT piltieleelement = cParagraaf.m_arrELEMENT[rr];
                             ELPILT cPilt = new ELPILT();
                             cPilt.m_bmKujutis = pilt2;
@@ -1938,6 +1942,8 @@ namespace CNotepad.tekst
                     if ((nLoetud == 0 && sLoetud.Length >= 12 && sLoetud.Substring(0, 12) != "CNOTEPAD1000") || (nLoetud == 0 && sLoetud.Length < 12))
                     {
                         LooEnter();
+                        // The document is not that file, so Salvesta asks for a name.
+                        m_strFailinimi = "";
                         MessageBox.Show("Failiformaat ei sobi!");
                         break;
                     }
@@ -2056,6 +2062,8 @@ namespace CNotepad.tekst
                             System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(pilt);
                             gr.DrawImage(img, new Point(0, 0));
                             gr.Dispose();
+                            img.Dispose();
+                            ms.Dispose();
                             cPilt.m_bmKujutis = pilt;
                             cPilt.m_KIRI = (KIRI)cKiri.Clone();
                             cPilt.ArvutaSuurus(m_nSuum);
@@ -2638,8 +2646,8 @@ namespace CNotepad.tekst
             Focus();
         }
         /// <summary>
-        /// The return value is inverted from its name: true means keep the window open. Only Cancel
-        /// keeps it, while Yes saves and No discards.
+        /// The return value is inverted from its name: true means keep the window open. Cancel
+        /// keeps it, and so does Yes when the save dialog is cancelled; Yes saves and No discards.
         /// </summary>
         public bool Sulge()
         {
@@ -2651,7 +2659,7 @@ namespace CNotepad.tekst
                     Salvesta();
                 else if (cVastus == DialogResult.Cancel)
                     return true;
-                return false;
+                return cVastus == DialogResult.Yes && m_bSalvestatud == false;
             }
             return false;
         }
@@ -3051,7 +3059,7 @@ namespace CNotepad.tekst
                 }
             }
             // Otsimine. 
-            int nKohtaAlates = m_nKursor + 1;
+            int nKohtaAlates = m_nKursor;
             int nLeht = -1;
             while (true)
             {
@@ -3137,11 +3145,11 @@ namespace CNotepad.tekst
                     {
                         if (bSamadTähed)
                         {
-                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, (m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length, System.StringComparison.Ordinal);
+                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, ((m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length) - nKohtaAlates, System.StringComparison.Ordinal);
                         }
                         else
                         {
-                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, (m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length, System.StringComparison.OrdinalIgnoreCase);
+                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, ((m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length) - nKohtaAlates, System.StringComparison.OrdinalIgnoreCase);
                         }
                     }
                     catch
@@ -3239,6 +3247,7 @@ namespace CNotepad.tekst
                                     Bitmap bm = new Bitmap(cLaiuskõrgus.Laius, cLaiuskõrgus.Kõrgus);
                                     Graphics g = Graphics.FromImage(bm);
                                     g.DrawImage(cPilt1.m_bmKujutis, new Rectangle(0, 0, cLaiuskõrgus.Laius, cLaiuskõrgus.Kõrgus));
+                                    g.Dispose();
                                     cPilt1.m_bmKujutis = bm;
                                     cPilt1.ArvutaSuurus(m_nSuum);
                                 }

@@ -65,6 +65,8 @@ namespace CNotepad.Tests
             string strTeade = Abi.Vasta(() => cÜmbris.AvaFailist(strFail));
             Assert.Equal("Failiformaat ei sobi!", strTeade);
             Assert.Equal("¶", Abi.Tekst(cÜmbris));
+            Assert.Equal("Salvesta", Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 5).PerformClick(), DialogResult.Cancel));
+            Assert.Equal("lihtsalt tekst, mitte CNotepadi oma", File.ReadAllText(strFail));   // asks, not overwritten
         }
     }
 }

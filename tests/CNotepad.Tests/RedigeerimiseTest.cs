@@ -17,6 +17,8 @@ namespace CNotepad.Tests
             Assert.Single(m_cRaam.MdiChildren);
             Abi.Vasta(() => m_cRaam.Close(), DialogResult.Cancel);
             Assert.True(m_cRaam.Visible);
+            Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 3).PerformClick(), Abi.Nupp(DialogResult.Yes), Abi.Nupp(DialogResult.Cancel));
+            Assert.Single(m_cRaam.MdiChildren);                      // Yes, then no file name: stays open
             Abi.Vasta(() => Abi.Menüü(m_cRaam, "Fail", 3).PerformClick(), DialogResult.No);
             Application.DoEvents();
             Assert.Empty(m_cRaam.MdiChildren);
@@ -48,6 +50,9 @@ namespace CNotepad.Tests
             Assert.False(cÜmbris.m_arrPARAGRAAF[0].m_arrELEMENT[0].m_KIRI.m_bPaks);
             cÜmbris.UuestiTegema();
             Assert.True(cÜmbris.m_arrPARAGRAAF[0].m_arrELEMENT[0].m_KIRI.m_bPaks);
+            Abi.Kirjuta(cÜmbris, "y");                               // a new edit ends the undone branch
+            cÜmbris.UuestiTegema();
+            Assert.Equal("y¶", Abi.Tekst(cÜmbris));
         }
 
         [Fact]
@@ -126,18 +131,24 @@ namespace CNotepad.Tests
             Assert.True(cOtsi.Visible);
             Abi.Väli<TextBox>(cOtsi, "TekstiboksOtsitav").Text = "kass";
             Abi.Väli<Button>(cOtsi, "NuppOtsiJärgmist").PerformClick();
-            Assert.Equal(9, cÜmbris.m_nKursor);                      // "kass" in "kassid"
+            Assert.Equal(4, cÜmbris.m_nKursor);                      // "Kass" at the cursor
             Abi.Väli<CheckBox>(cOtsi, "MärkeRuutTerveSõna").Checked = true;
             Abi.Väli<Button>(cOtsi, "NuppOtsiJärgmist").PerformClick();
             Assert.Equal(16, cÜmbris.m_nKursor);                     // the last word
             Abi.Väli<CheckBox>(cOtsi, "MärkeRuutSamadTähed").Checked = true;
+            Assert.Null(Abi.Vasta(() => Abi.Väli<Button>(cOtsi, "NuppOtsiJärgmist").PerformClick()));
+            Assert.Equal(12, Abi.Väli<int>(cÜmbris, "m_nShiftKursor")); // wrapped past "kassid" to the last word
             Abi.Väli<TextBox>(cOtsi, "TekstiboksOtsitav").Text = "Kass";
             Abi.Väli<Button>(cOtsi, "NuppOtsiJärgmist").PerformClick();
             Assert.Equal(4, cÜmbris.m_nKursor);                      // wrapped to the start
             Abi.Väli<TextBox>(cOtsi, "TekstiboksOtsitav").Text = "koer";
             string strTeade = Abi.Vasta(() => Abi.Väli<Button>(cOtsi, "NuppOtsiJärgmist").PerformClick());
             Assert.Equal("Midagi ei leidnud.", strTeade);
-            cOtsi.Hide();
+            cOtsi.Close();
+            Assert.False(cOtsi.Visible || cOtsi.IsDisposed);        // a user's close hides it
+            FormClosingEventArgs eVälju = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            Abi.Käsitle(cOtsi, "OtsiDlg_FormClosing", cOtsi, eVälju);
+            Assert.False(eVälju.Cancel);                             // the program's exit is not held up
         }
 
         [Fact]
@@ -152,13 +163,17 @@ namespace CNotepad.Tests
             Abi.Väli<TextBox>(cAsenda, "TekstiboksAsendaMilleks").Text = "hai";
             Abi.Väli<Button>(cAsenda, "NuppOtsiJärgmist").PerformClick();
             Abi.Väli<Button>(cAsenda, "NuppAsenda").PerformClick();
-            Assert.Equal("kala ja hai ja kala¶", Abi.Tekst(cÜmbris));
+            Assert.Equal("hai ja kala ja kala¶", Abi.Tekst(cÜmbris));
             string strTeade = Abi.Vasta(() => Abi.Väli<Button>(cAsenda, "NuppAsendaKõik").PerformClick());
             Assert.Equal("Kokku asendatud: 2 märki.", strTeade);
             Assert.Equal("hai ja hai ja hai¶", Abi.Tekst(cÜmbris));
             cÜmbris.TagasiVõtma();
-            Assert.Equal("kala ja hai ja kala¶", Abi.Tekst(cÜmbris));
-            cAsenda.Hide();
+            Assert.Equal("hai ja kala ja kala¶", Abi.Tekst(cÜmbris));
+            cAsenda.Close();
+            Assert.False(cAsenda.Visible || cAsenda.IsDisposed);
+            FormClosingEventArgs eVälju = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+            Abi.Käsitle(cAsenda, "AsendaDlg_FormClosing", cAsenda, eVälju);
+            Assert.False(eVälju.Cancel);
         }
     }
 }

@@ -176,6 +176,8 @@ namespace CNotepad.Tests
             Assert.Equal("Suum vahemikus 10 kuni 400.", strTeade);
             Assert.InRange(cMärk.m_cSuurus.Width, 2 * nLaius - 2, 2 * nLaius + 2);
             Assert.Equal(new Size(20, 16), cÜmbris.m_arrPARAGRAAF[0].m_arrELEMENT[1].m_cSuurus);
+            Abi.Vasta(() => Abi.Menüü(m_cRaam, "Vaade", 0).PerformClick(), f => Abi.Täida(f, "OKNupp", "TekstiboksSuum", "10"));
+            Assert.Equal(new Size(1, 0), cÜmbris.m_arrPARAGRAAF[0].m_arrELEMENT[1].m_cSuurus);   // drawn as nothing
         }
 
         [Fact]
