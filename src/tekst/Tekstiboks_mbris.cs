@@ -2837,7 +2837,7 @@ namespace CNotepad.tekst
                     }
                     if (nLeht != -1)
                     {
-                        // A whole-word match needs a space or the start of text before it, and a
+                        // A whole-word match needs a space, ¶ or the start of text before it, and a
                         // space or ¶ after it. The after check is skipped when the match sits at
                         // the very end.
                         if (bTervesõna)
@@ -2845,7 +2845,7 @@ namespace CNotepad.tekst
                             bool bEel = true;
                             if (nLeht > 0)
                             {
-                                if (sTekst[nLeht - 1] != ' ')
+                                if (sTekst[nLeht - 1] != ' ' && sTekst[nLeht - 1] != '¶')
                                 {
                                     bEel = false;
                                 }
@@ -3089,7 +3089,7 @@ namespace CNotepad.tekst
                         bool bEel = true;
                         if (nLeht > 0)
                         {
-                            if (sTekst[nLeht - 1] != ' ')
+                            if (sTekst[nLeht - 1] != ' ' && sTekst[nLeht - 1] != '¶')
                             {
                                 bEel = false;
                             }
@@ -3163,7 +3163,7 @@ namespace CNotepad.tekst
                             bool bEel = true;
                             if (nLeht > 0)
                             {
-                                if (sTekst[nLeht - 1] != ' ')
+                                if (sTekst[nLeht - 1] != ' ' && sTekst[nLeht - 1] != '¶')
                                 {
                                     bEel = false;
                                 }

@@ -124,7 +124,7 @@ namespace CNotepad.Tests
         public void Otsi_leiab_järgmise_tõstutundlikult_tervet_sõna_ja_ringiga()
         {
             TekstiboksÜmbris cÜmbris = Abi.Uus(m_cRaam).m_cÜmbris;
-            Abi.Kirjuta(cÜmbris, "Kass kassid kass");
+            Abi.Kirjuta(cÜmbris, "Kass kassid\nkass");
             Abi.Klahv(cÜmbris, Keys.Control | Keys.Home);
             Abi.Menüü(m_cRaam, "Redigeeri", 10).PerformClick();
             Form cOtsi = Abi.Väli<Form>(cÜmbris, "m_cOtsiDlg");
@@ -134,7 +134,7 @@ namespace CNotepad.Tests
             Assert.Equal(4, cÜmbris.m_nKursor);                      // "Kass" at the cursor
             Abi.Väli<CheckBox>(cOtsi, "MärkeRuutTerveSõna").Checked = true;
             Abi.Väli<Button>(cOtsi, "NuppOtsiJärgmist").PerformClick();
-            Assert.Equal(16, cÜmbris.m_nKursor);                     // the last word
+            Assert.Equal(16, cÜmbris.m_nKursor);                     // the word that starts the paragraph
             Abi.Väli<CheckBox>(cOtsi, "MärkeRuutSamadTähed").Checked = true;
             Assert.Null(Abi.Vasta(() => Abi.Väli<Button>(cOtsi, "NuppOtsiJärgmist").PerformClick()));
             Assert.Equal(12, Abi.Väli<int>(cÜmbris, "m_nShiftKursor")); // wrapped past "kassid" to the last word
