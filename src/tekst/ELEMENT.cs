@@ -17,7 +17,7 @@ namespace CNotepad.tekst
         /// This value means "no highlight": the Joonista methods skip the highlight fill while it
         /// is unchanged.
         /// </summary>
-        public int m_nEsiletõst = 268435455;
+        public int m_nEsiletõst = 0x0FFFFFFF;
         public RIDA m_RIDA = null;
     }
 }

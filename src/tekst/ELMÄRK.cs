@@ -132,7 +132,7 @@ namespace CNotepad.tekst
                 // the HDC keeps the last colour set.
                 WIN32.SetTextColor(hDC, ColorTranslator.ToWin32(SystemColors.HighlightText));
             }
-            else if (this.m_nEsiletõst != 268435455)
+            else if (this.m_nEsiletõst != 0x0FFFFFFF)
             {
                 Point ptTemp2 = new Point(this.m_ptPositsioon.X + ptNihe.X, this.m_ptPositsioon.Y + ptNihe.Y);
 

@@ -94,7 +94,7 @@ namespace CNotepad.tekst
                 WIN32.FillRect(hDC, ref textrt, hp_new);
                 WIN32.DeleteObject(hp_new);
             }
-            else if (this.m_nEsiletõst != 268435455)
+            else if (this.m_nEsiletõst != 0x0FFFFFFF)
             {
                 Point ptTemp = new Point(this.m_ptPositsioon.X + ptNihe.X, this.m_ptPositsioon.Y + ptNihe.Y);
 
@@ -111,7 +111,7 @@ namespace CNotepad.tekst
                             ptTemp.X + m_cSuurus.Width,
                             ptTemp.Y + nTemp + nTekstKõrgus);
 
-                IntPtr hp_new = WIN32.CreateSolidBrush((int)m_nEsiletõst);
+                IntPtr hp_new = WIN32.CreateSolidBrush(m_nEsiletõst);
                 WIN32.FillRect(hDC, ref textrt, hp_new);
                 WIN32.DeleteObject(hp_new);
             }

@@ -1299,11 +1299,11 @@ namespace CNotepad.tekst
                                     ELEMENT cElement = cRida.m_arrELEMENT[rr];
                                     if (cElement.GetType() == typeof(ELENTER))
                                     {
-                                        sLõikelauda += ((char)'\n').ToString();
+                                        sLõikelauda += '\n'.ToString();
                                     }
                                     else if (cElement.GetType() == typeof(ELTAB))
                                     {
-                                        sLõikelauda += ((char)'\t').ToString();
+                                        sLõikelauda += '\t'.ToString();
                                     }
                                     else if (cElement.GetType() == typeof(ELMÄRK))
                                     {
@@ -1444,22 +1444,22 @@ namespace CNotepad.tekst
                                         cMärk.m_nEsiletõst = sellenumbrevaheleelement.m_nEsiletõst;
                                         if (cChar <= 255)
                                         {
-                                            if (bSõnumid[(int)cChar] == false)
+                                            if (bSõnumid[cChar] == false)
                                             {
                                                 cMärk.ArvutaSuurus(m_nSuum);
-                                                m_arrMärk[(int)cChar] = new ELMÄRK();
-                                                m_arrMärk[(int)cChar].m_cSuurus = cMärk.m_cSuurus;
-                                                m_arrMärk[(int)cChar].m_nTõus = cMärk.m_nTõus;
-                                                m_arrMärk[(int)cChar].m_nLaius = cMärk.m_nLaius;
-                                                m_arrMärk[(int)cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
-                                                bSõnumid[(int)cChar] = true;
+                                                m_arrMärk[cChar] = new ELMÄRK();
+                                                m_arrMärk[cChar].m_cSuurus = cMärk.m_cSuurus;
+                                                m_arrMärk[cChar].m_nTõus = cMärk.m_nTõus;
+                                                m_arrMärk[cChar].m_nLaius = cMärk.m_nLaius;
+                                                m_arrMärk[cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
+                                                bSõnumid[cChar] = true;
                                             }
                                             else
                                             {
-                                                cMärk.m_cSuurus = m_arrMärk[(int)cChar].m_cSuurus;
-                                                cMärk.m_nTõus = m_arrMärk[(int)cChar].m_nTõus;
-                                                cMärk.m_nLaius = m_arrMärk[(int)cChar].m_nLaius;
-                                                cMärk.m_nIndeksKõrgus = m_arrMärk[(int)cChar].m_nIndeksKõrgus;
+                                                cMärk.m_cSuurus = m_arrMärk[cChar].m_cSuurus;
+                                                cMärk.m_nTõus = m_arrMärk[cChar].m_nTõus;
+                                                cMärk.m_nLaius = m_arrMärk[cChar].m_nLaius;
+                                                cMärk.m_nIndeksKõrgus = m_arrMärk[cChar].m_nIndeksKõrgus;
                                             }
                                         }
                                         else
@@ -1569,22 +1569,22 @@ namespace CNotepad.tekst
                                     cMärk.m_nEsiletõst = sellenumbrevaheleelement.m_nEsiletõst;
                                     if (cChar <= 255)
                                     {
-                                        if (bSõnumid[(int)cChar] == false)
+                                        if (bSõnumid[cChar] == false)
                                         {
                                             cMärk.ArvutaSuurus(m_nSuum);
-                                            m_arrMärk[(int)cChar] = new ELMÄRK();
-                                            m_arrMärk[(int)cChar].m_cSuurus = cMärk.m_cSuurus;
-                                            m_arrMärk[(int)cChar].m_nTõus = cMärk.m_nTõus;
-                                            m_arrMärk[(int)cChar].m_nLaius = cMärk.m_nLaius;
-                                            m_arrMärk[(int)cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
-                                            bSõnumid[(int)cChar] = true;
+                                            m_arrMärk[cChar] = new ELMÄRK();
+                                            m_arrMärk[cChar].m_cSuurus = cMärk.m_cSuurus;
+                                            m_arrMärk[cChar].m_nTõus = cMärk.m_nTõus;
+                                            m_arrMärk[cChar].m_nLaius = cMärk.m_nLaius;
+                                            m_arrMärk[cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
+                                            bSõnumid[cChar] = true;
                                         }
                                         else
                                         {
-                                            cMärk.m_cSuurus = m_arrMärk[(int)cChar].m_cSuurus;
-                                            cMärk.m_nTõus = m_arrMärk[(int)cChar].m_nTõus;
-                                            cMärk.m_nLaius = m_arrMärk[(int)cChar].m_nLaius;
-                                            cMärk.m_nIndeksKõrgus = m_arrMärk[(int)cChar].m_nIndeksKõrgus;
+                                            cMärk.m_cSuurus = m_arrMärk[cChar].m_cSuurus;
+                                            cMärk.m_nTõus = m_arrMärk[cChar].m_nTõus;
+                                            cMärk.m_nLaius = m_arrMärk[cChar].m_nLaius;
+                                            cMärk.m_nIndeksKõrgus = m_arrMärk[cChar].m_nIndeksKõrgus;
                                         }
                                     }
                                     else
@@ -1993,7 +1993,7 @@ namespace CNotepad.tekst
                             // while every HoriJoondus value written by Salvesta has a single
                             // decimal digit.
                             cParagraaf.m_Joondus = (PARAGRAAF.HoriJoondus)Enum.Parse(typeof(PARAGRAAF.HoriJoondus), sLoetud.Substring(n + 1, 1));
-                            cParagraaf.m_bMurraRida = sLoetud.Substring(n + 2, 1) == "1" ? true : false;
+                            cParagraaf.m_bMurraRida = sLoetud.Substring(n + 2, 1) == "1";
                             sLoetud = sLoetud.Substring(n + 3);
                             n = 0;
                         }
@@ -2155,9 +2155,9 @@ namespace CNotepad.tekst
                             cWriter.Write(((char)2).ToString());
                             ELMÄRK cMärk = (ELMÄRK)cElement;
                             int nMärgiKood = cMärk.m_sMärk;
-                            // The code is left-padded with '0' (char 48) to five digits, matching
-                            // the fixed six-character record the loader reads.
-                            cWriter.Write(new string((char)48, 5 - nMärgiKood.ToString().Length) + nMärgiKood.ToString());
+                            // The code is left-padded with '0' to five digits, matching the fixed
+                            // six-character record the loader reads.
+                            cWriter.Write(new string('0', 5 - nMärgiKood.ToString().Length) + nMärgiKood.ToString());
                         }
                         else if (cElement.GetType() == typeof(ELENTER))
                         {
@@ -2799,15 +2799,15 @@ namespace CNotepad.tekst
                     }
                     else if (cElement.GetType() == typeof(ELTAB))
                     {
-                        sTekst += ((char)'\t').ToString();
+                        sTekst += '\t'.ToString();
                     }
                     else if (cElement.GetType() == typeof(ELENTER))
                     {
-                        sTekst += ((char)'¶').ToString();
+                        sTekst += '¶'.ToString();
                     }
                     else if (cElement.GetType() == typeof(ELPILT))
                     {
-                        sTekst += ((char)'\x0001').ToString();
+                        sTekst += '\x0001'.ToString();
                     }
                 }
             }
@@ -2964,15 +2964,15 @@ namespace CNotepad.tekst
                     }
                     else if (cElement.GetType() == typeof(ELTAB))
                     {
-                        sTekst += ((char)'\t').ToString();
+                        sTekst += '\t'.ToString();
                     }
                     else if (cElement.GetType() == typeof(ELENTER))
                     {
-                        sTekst += ((char)'¶').ToString();
+                        sTekst += '¶'.ToString();
                     }
                     else if (cElement.GetType() == typeof(ELPILT))
                     {
-                        sTekst += ((char)'\x0001').ToString();
+                        sTekst += '\x0001'.ToString();
                     }
                 }
             }
@@ -3046,15 +3046,15 @@ namespace CNotepad.tekst
                     }
                     else if (cElement.GetType() == typeof(ELTAB))
                     {
-                        sTekst += ((char)'\t').ToString();
+                        sTekst += '\t'.ToString();
                     }
                     else if (cElement.GetType() == typeof(ELENTER))
                     {
-                        sTekst += ((char)'¶').ToString();
+                        sTekst += '¶'.ToString();
                     }
                     else if (cElement.GetType() == typeof(ELPILT))
                     {
-                        sTekst += ((char)'\x0001').ToString();
+                        sTekst += '\x0001'.ToString();
                     }
                 }
             }
