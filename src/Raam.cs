@@ -1147,13 +1147,12 @@ namespace CNotepad
             OF.FilterIndex = 1;
             if (OF.ShowDialog() == DialogResult.OK)
             {
-                String tee = OF.FileName;
                 // Unlike the New commands, Dock is not set here. The window is shown before
                 // loading, so the file is read into a visible window.
                 Dokument Uus = new Dokument(this);
                 Uus.MdiParent = this;
                 Uus.Show();
-                Uus.m_cÜmbris.AvaFailist(tee);
+                Uus.m_cÜmbris.AvaFailist(OF.FileName);
                 // The caption is taken after AvaFailist, which sets m_strTiitel from the opened
                 // file.
                 Uus.Text = Uus.m_cÜmbris.m_strTiitel;
@@ -1604,9 +1603,7 @@ namespace CNotepad
             using (MemoryStream imagestream = new MemoryStream())
             {
                 im.Save(imagestream, format);
-                Byte[] b = imagestream.ToArray();
-                String sBase64 = Convert.ToBase64String(b);
-                return sBase64;
+                return Convert.ToBase64String(imagestream.ToArray());
             }
         }
 

@@ -62,9 +62,7 @@ namespace CNotepad.dialoog
         {
             // The typeface list comes from the shared collection on Raam, not from the installed
             // system fonts. This means the preview only uses families that collection holds.
-            FontFamily[] Fondid = Raam.g_FontKogumik.Families;
-
-            foreach (FontFamily f in Fondid)
+            foreach (FontFamily f in Raam.g_FontKogumik.Families)
             {
                 this.KirjatüüpLiitboks.Items.Add(f.Name);
             }

@@ -20,14 +20,11 @@ namespace CNotepad.dialoog
         /// </summary>
         private void OKNupp_Click(object sender, EventArgs e)
         {
-            string s1 = LaiusBoks.Text;
-            string s2 = KõrgusBoks.Text;
-
             try
             {
                 // Parse throws on empty, non-numeric or out-of-Int32 text; the catch reports all
                 // of these alike.
-                m_nLaius = Int32.Parse(s1);
+                m_nLaius = Int32.Parse(LaiusBoks.Text);
                 if (m_nLaius < 1 || m_nLaius > 1024)
                 {
                     MessageBox.Show("Laius 1 - 1024!");
@@ -45,7 +42,7 @@ namespace CNotepad.dialoog
             // Width is checked first, so a bad width is reported even when height is also bad.
             try
             {
-                m_nKõrgus = Int32.Parse(s2);
+                m_nKõrgus = Int32.Parse(KõrgusBoks.Text);
                 if (m_nKõrgus < 1 || m_nKõrgus > 1024)
                 {
                     MessageBox.Show("Kõrgus 1 - 1024!");

@@ -1,5 +1,3 @@
-using CNotepad.tekst;
-
 namespace CNotepad.objekt
 {
     /// <summary>

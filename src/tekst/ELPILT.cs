@@ -87,13 +87,12 @@ namespace CNotepad.tekst
                 iAttributes.Dispose();
 
                 // Joonistame kujutise
-                IntPtr pDC = hDC;
-                IntPtr pTmp = WIN32.CreateCompatibleDC(pDC);
+                IntPtr pTmp = WIN32.CreateCompatibleDC(hDC);
                 // GetHbitmap creates a new GDI bitmap that must be deleted after the copy.
                 IntPtr pTemp2 = bTemp.GetHbitmap();
                 IntPtr pTree = WIN32.SelectObject(pTmp, pTemp2);
                 WIN32.BitBlt(
-                    pDC, ptTemp.X, ptTemp.Y, m_cSuurus.Width, m_cSuurus.Height,
+                    hDC, ptTemp.X, ptTemp.Y, m_cSuurus.Width, m_cSuurus.Height,
                         pTmp, 0, 0, WIN32.TernaryRasterOperations.SRCCOPY);
                 // The old bitmap is reselected before the DC is deleted, so the selected bitmap
                 // can be freed.
@@ -116,12 +115,11 @@ namespace CNotepad.tekst
                 gTemp.Dispose();
 
                 // Joonistame selle
-                IntPtr pDC = hDC;
-                IntPtr pTmp = WIN32.CreateCompatibleDC(pDC);
+                IntPtr pTmp = WIN32.CreateCompatibleDC(hDC);
                 IntPtr pTemp2 = bTemp.GetHbitmap();
                 IntPtr pTree = WIN32.SelectObject(pTmp, pTemp2);
                 WIN32.BitBlt(
-                    pDC, ptTemp.X, ptTemp.Y, m_cSuurus.Width, m_cSuurus.Height,
+                    hDC, ptTemp.X, ptTemp.Y, m_cSuurus.Width, m_cSuurus.Height,
                         pTmp, 0, 0, WIN32.TernaryRasterOperations.SRCCOPY);
                 WIN32.SelectObject(pTmp, pTree);
                 WIN32.DeleteDC(pTmp);

@@ -259,8 +259,7 @@ namespace CNotepad.tekst
         {
             if (e.Button == MouseButtons.Left)
             {
-                int n = TooKursorPunktist(e.Location);
-                m_nKursor = n;
+                m_nKursor = TooKursorPunktist(e.Location);
                 Värskenda(true, true, false);
             }
         }
@@ -314,7 +313,6 @@ namespace CNotepad.tekst
                             for (int r = 0; r < m_arrRIDA.Count; r++)
                             {
                                 RIDA cRida = m_arrRIDA[r];
-                                int nUus = nUusKursor;
                                 for (int rr = 0; rr < cRida.m_arrELEMENT.Count; rr++)
                                 {
                                     if (r == nUusElemendiRida)
@@ -373,7 +371,6 @@ namespace CNotepad.tekst
                             for (int r = 0; r < m_arrRIDA.Count; r++)
                             {
                                 RIDA cRida = m_arrRIDA[r];
-                                int nUus = nUusKursor;
                                 for (int rr = 0; rr < cRida.m_arrELEMENT.Count; rr++)
                                 {
                                     if (r == nUusElemendiRida)
@@ -417,7 +414,6 @@ namespace CNotepad.tekst
                             for (int r = 0; r < m_arrRIDA.Count; r++)
                             {
                                 RIDA cRida = m_arrRIDA[r];
-                                int nUus = nUusKursor;
                                 for (int rr = 0; rr < cRida.m_arrELEMENT.Count; rr++)
                                 {
                                     // Only the row directly above is searched, while the running
@@ -464,7 +460,6 @@ namespace CNotepad.tekst
                             for (int r = 0; r < m_arrRIDA.Count; r++)
                             {
                                 RIDA cRida = m_arrRIDA[r];
-                                int nUus = nUusKursor;
                                 for (int rr = 0; rr < cRida.m_arrELEMENT.Count; rr++)
                                 {
                                     // Only the row directly below is searched. nKursor starts at
@@ -648,8 +643,7 @@ namespace CNotepad.tekst
                         // Backspace with a selection only deletes the selection. Without one, it
                         // deletes the element before the cursor, and nothing happens at position
                         // 0.
-                        bool bValivad = KustutaValitudElemendid();
-                        if (bValivad == false)
+                        if (KustutaValitudElemendid() == false)
                         {
                             if (m_nKursor > 0)
                             {
@@ -712,8 +706,7 @@ namespace CNotepad.tekst
         {
             if (e.Button == MouseButtons.Left)
             {
-                int n = TooKursorPunktist(e.Location);
-                m_nKursor = n;
+                m_nKursor = TooKursorPunktist(e.Location);
                 m_nShiftKursor = m_nKursor;
                 Värskenda(true, false, false);
             }
@@ -1661,8 +1654,7 @@ namespace CNotepad.tekst
                 {
                     if (nKursor == n)
                     {
-                        ELEMENT cElement = cParagraaf.m_arrELEMENT[rr];
-                        return cElement;
+                        return cParagraaf.m_arrELEMENT[rr];
                     }
                     nKursor++;
                 }
@@ -1679,8 +1671,7 @@ namespace CNotepad.tekst
                 {
                     if (nKursor == nIndeks)
                     {
-                        ELEMENT cElement = cParagraaf.m_arrELEMENT[rr];
-                        return cElement;
+                        return cParagraaf.m_arrELEMENT[rr];
                     }
                     nKursor++;
                 }
@@ -1710,15 +1701,13 @@ namespace CNotepad.tekst
         /// </summary>
         private int TooValitudElemendiRida()
         {
-            int n = m_nKursor;
             int nKursor = 0;
             for (int r = 0; r < m_arrRIDA.Count; r++)
             {
                 RIDA cRida = m_arrRIDA[r];
-                int nUus = nKursor;
                 for (int rr = 0; rr < cRida.m_arrELEMENT.Count; rr++)
                 {
-                    if (nKursor == n)
+                    if (nKursor == m_nKursor)
                     {
                         return r;
                     }
@@ -1762,11 +1751,10 @@ namespace CNotepad.tekst
                         // covered.
                         if (m_nKursor == nKursor)
                         {
-                            RIDA cRea = cRida;
                             n1 = nUus;
                             for (int j = rr - 1; j >= 0; j--)
                             {
-                                ELEMENT cElemendid = cRea.m_arrELEMENT[j];
+                                ELEMENT cElemendid = cRida.m_arrELEMENT[j];
                                 if (cElemendid.GetType() == typeof(ELMÄRK) && (cElemendid as ELMÄRK).m_sMärk == ' ' || cElemendid.GetType() == typeof(ELTAB))
                                 {
                                     n1 = nUus + j + 1;
@@ -1775,10 +1763,10 @@ namespace CNotepad.tekst
                             }
                             // Without a separator to the right, the word runs to the row's last
                             // element, which is itself excluded by the half-open range.
-                            n2 = nUus + cRea.m_arrELEMENT.Count - 1;
-                            for (int k = rr + 1; k < cRea.m_arrELEMENT.Count; k++)
+                            n2 = nUus + cRida.m_arrELEMENT.Count - 1;
+                            for (int k = rr + 1; k < cRida.m_arrELEMENT.Count; k++)
                             {
-                                ELEMENT cElemendid = cRea.m_arrELEMENT[k];
+                                ELEMENT cElemendid = cRida.m_arrELEMENT[k];
                                 if (cElemendid.GetType() == typeof(ELMÄRK) && (cElemendid as ELMÄRK).m_sMärk == ' ' || cElemendid.GetType() == typeof(ELTAB))
                                 {
                                     n2 = nUus + k;
@@ -1951,8 +1939,7 @@ namespace CNotepad.tekst
                     nLoetud += nArv;
                     // Progress is characters read over the file length in bytes. For example, 2048
                     // of 4096 gives 50.
-                    int nVaheluPos = (int)(100 * nLoetud / nSuurus);
-                    cTööriba.Value = nVaheluPos;
+                    cTööriba.Value = (int)(100 * nLoetud / nSuurus);
                     cTööriba.Invalidate();
                     // This loop consumes complete tokens from the front of sLoetud. A token whose
                     // closing delimiter or fixed-length tail has not arrived yet fails its guard,
@@ -2121,15 +2108,13 @@ namespace CNotepad.tekst
                 for (int r = 0; r < m_arrPARAGRAAF.Count; r++)
                 {
                     // Edeneme
-                    int nVaheluPos = m_arrPARAGRAAF.Count > 1 ? (100 * r) / (m_arrPARAGRAAF.Count - 1) : 100;
-                    cTööriba.Value = nVaheluPos;
+                    cTööriba.Value = m_arrPARAGRAAF.Count > 1 ? (100 * r) / (m_arrPARAGRAAF.Count - 1) : 100;
                     cTööriba.Invalidate();
                     PARAGRAAF cParagraaf = m_arrPARAGRAAF[r];
                     cWriter.Write(((char)1).ToString());
                     // The alignment is written as its integer value, one digit per the loader's
                     // expectation.
-                    int n = (int)Enum.Parse(typeof(PARAGRAAF.HoriJoondus), cParagraaf.m_Joondus.ToString());
-                    cWriter.Write(n.ToString());
+                    cWriter.Write(((int)cParagraaf.m_Joondus).ToString());
                     cWriter.Write(cParagraaf.m_bMurraRida ? "1" : "0");
                     for (int rr = 0; rr < cParagraaf.m_arrELEMENT.Count; rr++)
                     {
@@ -2140,8 +2125,7 @@ namespace CNotepad.tekst
                         if (cKiri == null || cKiri.Võrdle(cElement.m_KIRI) == false)
                         {
                             cKiri = (KIRI)cElement.m_KIRI.Clone();
-                            string sSõne = cKiri.TooSõne();
-                            cWriter.Write(sSõne);
+                            cWriter.Write(cKiri.TooSõne());
                         }
                         if (nEsiletõst != cElement.m_nEsiletõst)
                         {
@@ -2173,9 +2157,7 @@ namespace CNotepad.tekst
                             ELPILT cPilt = (ELPILT)cElement;
                             System.IO.MemoryStream ms = new System.IO.MemoryStream();
                             cPilt.m_bmKujutis.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                            byte[] aBinaarUtf8 = ms.ToArray();
-                            string s = Convert.ToBase64String(aBinaarUtf8);
-                            cWriter.Write(s);
+                            cWriter.Write(Convert.ToBase64String(ms.ToArray()));
                             cWriter.Write(((char)6).ToString());
                         }
                     }
