@@ -657,9 +657,9 @@ namespace CNotepad
             cKirjatüüpLiit.ElementKlikkidaSündmus += new ElementKlikkida(KirjatüüpLiit_ElementKlikkidaSündmus);
             // The list holds only the bundled private fonts, in the order PrivateFontCollection
             // reports its families.
-            foreach (System.Drawing.FontFamily Font in g_FontKogumik.Families)
+            foreach (System.Drawing.FontFamily cPerekond in g_FontKogumik.Families)
             {
-                cKirjatüüpLiit.Items.Add(Font.Name);
+                cKirjatüüpLiit.Items.Add(cPerekond.Name);
             }
 
             // The size box with AutoSize off keeps its 60-pixel width. Sizes are offered as
@@ -800,22 +800,22 @@ namespace CNotepad
                 Menüü.Padding = Padding.Empty;
                 // The picker control is hosted in a drop-down so it opens under the button, at the
                 // button's lower left corner in strip coordinates.
-                ToolStripControlHost UpHost = new ToolStripControlHost(Märkija);
-                UpHost.Margin = Padding.Empty;
-                UpHost.Padding = Padding.Empty;
-                Menüü.Items.Add(UpHost);
+                ToolStripControlHost MärkijaHost = new ToolStripControlHost(Märkija);
+                MärkijaHost.Margin = Padding.Empty;
+                MärkijaHost.Padding = Padding.Empty;
+                Menüü.Items.Add(MärkijaHost);
                 Menüü.Show(m_cVormingRiba, new Point(Nupp.Bounds.Left, Nupp.Bounds.Bottom));
                 Märkija.Focus();
                 // The handler is attached after Show. A fresh picker and drop-down are made on
                 // every click, so each picker gets one handler.
-                Märkija.VärvKlikkidaSündmus += new VärvKlikkida(this.Märkija_VärvKlikkidaSündmus1);
+                Märkija.VärvKlikkidaSündmus += new VärvKlikkida(this.KirjavärvMärkija_VärvKlikkidaSündmus);
             }
         }
         /// <summary>
         /// Applies the colour to whatever document is active when the colour is clicked, not the
         /// one active when the picker opened.
         /// </summary>
-        private void Märkija_VärvKlikkidaSündmus1(int nVärv)
+        private void KirjavärvMärkija_VärvKlikkidaSündmus(int nVärv)
         {
             ((Dokument)ActiveMdiChild).m_cÜmbris.VormindaKirjavärv(nVärv);
         }
@@ -835,16 +835,16 @@ namespace CNotepad
                 ToolStripDropDown Menüü = new ToolStripDropDown();
                 Menüü.Margin = Padding.Empty;
                 Menüü.Padding = Padding.Empty;
-                ToolStripControlHost UpHost = new ToolStripControlHost(Märkija);
-                UpHost.Margin = Padding.Empty;
-                UpHost.Padding = Padding.Empty;
-                Menüü.Items.Add(UpHost);
+                ToolStripControlHost MärkijaHost = new ToolStripControlHost(Märkija);
+                MärkijaHost.Margin = Padding.Empty;
+                MärkijaHost.Padding = Padding.Empty;
+                Menüü.Items.Add(MärkijaHost);
                 Menüü.Show(m_cVormingRiba, new Point(Nupp.Bounds.Left, Nupp.Bounds.Bottom));
                 Märkija.Focus();
-                Märkija.VärvKlikkidaSündmus += new VärvKlikkida(this.Märkija_VärvKlikkidaSündmus2);
+                Märkija.VärvKlikkidaSündmus += new VärvKlikkida(this.EsiletõstMärkija_VärvKlikkidaSündmus);
             }
         }
-        private void Märkija_VärvKlikkidaSündmus2(int nVärv)
+        private void EsiletõstMärkija_VärvKlikkidaSündmus(int nVärv)
         {
             ((Dokument)ActiveMdiChild).m_cÜmbris.VormindaEsiletõst(nVärv);
         }
@@ -1423,7 +1423,7 @@ namespace CNotepad
                 // needing a window.
                 Graphics cGraphics = Graphics.FromImage(cBitMap);
                 // Näitab horisontaalset pikslitihedust sellel Graphicsel
-                float fPildisageduseResolutsioon = cGraphics.DpiX;
+                float fEkraaniResolutsioon = cGraphics.DpiX;
                 // Hävitab Graphicsi
                 cGraphics.Dispose();
                 cBitMap.Dispose();
@@ -1431,10 +1431,10 @@ namespace CNotepad
                 float fPrintimisteKordaja;
                 // The ratio is taken as larger over smaller, so it is at least 1 whichever side
                 // has more dots per inch. Example: 600 dpi printer and 96 dpi screen give 6.25.
-                if (fPrinteriResolutsioon > fPildisageduseResolutsioon)
-                    fPrintimisteKordaja = fPrinteriResolutsioon / fPildisageduseResolutsioon;
+                if (fPrinteriResolutsioon > fEkraaniResolutsioon)
+                    fPrintimisteKordaja = fPrinteriResolutsioon / fEkraaniResolutsioon;
                 else
-                    fPrintimisteKordaja = fPildisageduseResolutsioon / fPrinteriResolutsioon;
+                    fPrintimisteKordaja = fEkraaniResolutsioon / fPrinteriResolutsioon;
                 // Leiab baasmõõdud leheküljele printeriga
                 int nLeheküljeLaius = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrintimisteKordaja);
                 // The usable area is the printable area minus both margins and twice the hard
@@ -1471,26 +1471,26 @@ namespace CNotepad
                     #region Põhivastus
 
                     // Printeri resolutsioon
-                    float fPrinterResolution = m_PD.PrinterSettings.DefaultPageSettings.PrinterResolution.X;
+                    float fPrinteriResolutsioon2 = m_PD.PrinterSettings.DefaultPageSettings.PrinterResolution.X;
                     // Tekitame Graphicsi ajutisest Bitmapist, et saada ekraani resolutsioon
                     Bitmap cBitMap2 = new Bitmap(1, 1);
                     Graphics cGraphics2 = Graphics.FromImage(cBitMap2);
                     // Näitab horisontaalset pikslitihedust sellel Graphicsel
-                    float fImageResolution = cGraphics2.DpiX;
+                    float fEkraaniResolutsioon2 = cGraphics2.DpiX;
                     // Hävitab Graphicsi
                     cGraphics2.Dispose();
                     cBitMap2.Dispose();
                     // Arvutab printeri ja ekraani resolutsiooni suhte
-                    float fPrinting;
-                    if (fPrinterResolution > fImageResolution)
-                        fPrinting = fPrinterResolution / fImageResolution;
+                    float fPrintimisteKordaja2;
+                    if (fPrinteriResolutsioon2 > fEkraaniResolutsioon2)
+                        fPrintimisteKordaja2 = fPrinteriResolutsioon2 / fEkraaniResolutsioon2;
                     else
-                        fPrinting = fImageResolution / fPrinterResolution;
+                        fPrintimisteKordaja2 = fEkraaniResolutsioon2 / fPrinteriResolutsioon2;
                     // Leiab baasmõõdud leheküljele printeriga
-                    int nLeheküljeLaius2 = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrinting);
+                    int nLeheküljeLaius2 = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrintimisteKordaja2);
                     // The same formula is applied again with the settings as left by the dialog.
-                    int nLeheküljeKõrgus2 = (int)((PrinditavAla(m_PD.DefaultPageSettings).Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrinting);
-                    int nPrindisuurus2 = (int)(fPrinting * 100);
+                    int nLeheküljeKõrgus2 = (int)((PrinditavAla(m_PD.DefaultPageSettings).Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrintimisteKordaja2);
+                    int nPrindisuurus2 = (int)(fPrintimisteKordaja2 * 100);
                     // Lisab dokumendi paragraafid printklassile
                     m_PRINT.TeeKoopia(((Dokument)ActiveMdiChild).m_cÜmbris.m_arrPARAGRAAF, nPrindisuurus2);
                     // Joondab paragraafid
@@ -1498,7 +1498,7 @@ namespace CNotepad
                     // Arvutab lehekülgede alad
                     m_PRINT.ArvutaAlad(nLeheküljeKõrgus2);
                     // Lisab printklassile suurendusteguri
-                    m_PRINT.m_fSuum = fPrinting;
+                    m_PRINT.m_fSuum = fPrintimisteKordaja2;
                     // Määrab printdialoogis lehekülgede ulatuse
                     cPrintDlg.PrinterSettings.MinimumPage = 1;
                     // Print then runs BeginPrint and one PrintPage per page on m_PD.
@@ -1527,26 +1527,26 @@ namespace CNotepad
                 cPrintDlg.Document = m_PD;
 
                 // Printeri resolutsioon
-                float fPrinterResolution = m_PD.PrinterSettings.DefaultPageSettings.PrinterResolution.X;
+                float fPrinteriResolutsioon = m_PD.PrinterSettings.DefaultPageSettings.PrinterResolution.X;
                 // Tekitame Graphicsi ajutisest Bitmapist, et saada ekraani resolutsioon
                 Bitmap cBitMap = new Bitmap(1, 1);
                 Graphics cGraphics = Graphics.FromImage(cBitMap);
                 // Näitab horisontaalset pikslitihedust sellel Graphicsel
-                float fImageResolution = cGraphics.DpiX;
+                float fEkraaniResolutsioon = cGraphics.DpiX;
                 // Hävitab Graphicsi
                 cGraphics.Dispose();
                 cBitMap.Dispose();
                 // Arvutab printeri ja ekraani resolutsiooni suhte
-                float fPrinting;
-                if (fPrinterResolution > fImageResolution)
-                    fPrinting = fPrinterResolution / fImageResolution;
+                float fPrintimisteKordaja;
+                if (fPrinteriResolutsioon > fEkraaniResolutsioon)
+                    fPrintimisteKordaja = fPrinteriResolutsioon / fEkraaniResolutsioon;
                 else
-                    fPrinting = fImageResolution / fPrinterResolution;
+                    fPrintimisteKordaja = fEkraaniResolutsioon / fPrinteriResolutsioon;
                 // Leiab baasmõõdud leheküljele printeriga
-                int nLeheküljeLaius = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrinting);
+                int nLeheküljeLaius = (int)((PrinditavAla(m_PD.DefaultPageSettings).Width - (m_PD.DefaultPageSettings.Margins.Left + m_PD.DefaultPageSettings.Margins.Right + 2 * m_PD.DefaultPageSettings.HardMarginX)) * fPrintimisteKordaja);
                 // The same layout as in Prindi, without a page-range dialog.
-                int nLeheküljeKõrgus = (int)((PrinditavAla(m_PD.DefaultPageSettings).Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrinting);
-                int nPrindisuurus = (int)(fPrinting * 100);
+                int nLeheküljeKõrgus = (int)((PrinditavAla(m_PD.DefaultPageSettings).Height - (m_PD.DefaultPageSettings.Margins.Top + m_PD.DefaultPageSettings.Margins.Bottom + 2 * m_PD.DefaultPageSettings.HardMarginY)) * fPrintimisteKordaja);
+                int nPrindisuurus = (int)(fPrintimisteKordaja * 100);
                 // Lisab dokumendi paragraafid printklassile
                 m_PRINT.TeeKoopia(((Dokument)ActiveMdiChild).m_cÜmbris.m_arrPARAGRAAF, nPrindisuurus);
                 // Joondab paragraafid
@@ -1554,7 +1554,7 @@ namespace CNotepad
                 // Arvutab lehekülgede alad
                 m_PRINT.ArvutaAlad(nLeheküljeKõrgus);
                 // Lisab printklassile suurendusteguri
-                m_PRINT.m_fSuum = fPrinting;
+                m_PRINT.m_fSuum = fPrintimisteKordaja;
                 // Avab printide eelvaate
                 // Mono's preview renders through a preview controller left on m_PD, if any: each
                 // preview starts from a printing one, which it replaces with its own.

@@ -69,27 +69,27 @@ namespace CNotepad.objekt
 
 		private void KuvaMärkija()
 		{
-			VärviMärkija cWmp = new VärviMärkija(false);
+			VärviMärkija cMärkija = new VärviMärkija(false);
 			// Setting Värv before showing makes the picker highlight the current colour or the
 			// custom button.
-			cWmp.Värv = m_nVärv;
+			cMärkija.Värv = m_nVärv;
 
-			ToolStripDropDown cWDdContainer = new ToolStripDropDown();
-			cWDdContainer.Margin = Padding.Empty;
-			cWDdContainer.Padding = Padding.Empty;
+			ToolStripDropDown cMenüü = new ToolStripDropDown();
+			cMenüü.Margin = Padding.Empty;
+			cMenüü.Padding = Padding.Empty;
 		
-			ToolStripControlHost cWthWmpHost = new ToolStripControlHost(cWmp);
-			cWthWmpHost.Margin = Padding.Empty;
-			cWthWmpHost.Padding = Padding.Empty;
+			ToolStripControlHost cMärkijaHost = new ToolStripControlHost(cMärkija);
+			cMärkijaHost.Margin = Padding.Empty;
+			cMärkijaHost.Padding = Padding.Empty;
 
-			cWDdContainer.Items.Add(cWthWmpHost);
+			cMenüü.Items.Add(cMärkijaHost);
 			// Shown at (0, Height) so the drop-down opens directly under the box.
-			cWDdContainer.Show(this, new Point(0, this.Height));
-			cWmp.Focus();
+			cMenüü.Show(this, new Point(0, this.Height));
+			cMärkija.Focus();
 
 			// Each opening makes a new picker and subscription; the disposed picker takes its
 			// handler with it.
-			cWmp.VärvKlikkidaSündmus += new VärvKlikkida(Märkija_VärvKlikkidaSündmus);
+			cMärkija.VärvKlikkidaSündmus += new VärvKlikkida(Märkija_VärvKlikkidaSündmus);
 		}
 
 		private void Märkija_VärvKlikkidaSündmus(int nVärv)

@@ -69,11 +69,11 @@ namespace CNotepad.objekt
 			vy += m_cNupp.Height + m_nVahe;
 
 			int i = 0;
-			for(int eS = 0; eS < 4; eS++)
+			for(int nRida = 0; nRida < 4; nRida++)
 			{
 				vx = m_nVahe;
 				
-				for(int eT = 0; eT < 4; eT++)
+				for(int nVeerg = 0; nVeerg < 4; nVeerg++)
 				{
 					m_arrRuut[i] = new Rectangle(vx, vy, m_cNupp.Width, m_cNupp.Height);
 					vx += m_cNupp.Width + m_nVahe;
