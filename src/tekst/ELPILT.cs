@@ -25,12 +25,12 @@ namespace CNotepad.tekst
             }
             else
             {
-                Size kyz = m_bmKujutis.Size;
+                Size cKujutiseSuurus = m_bmKujutis.Size;
 
                 // Arvutame uue suuruse
                 this.m_cSuurus = new Size(
-                    (kyz.Width * nSuum) / 100,
-                    (kyz.Height * nSuum) / 100);
+                    (cKujutiseSuurus.Width * nSuum) / 100,
+                    (cKujutiseSuurus.Height * nSuum) / 100);
             }
 
             // Asetame aluskiri joone
@@ -89,21 +89,21 @@ namespace CNotepad.tekst
                 // Joonistame kujutise
                 IntPtr pTmp = WIN32.CreateCompatibleDC(hDC);
                 // GetHbitmap creates a new GDI bitmap that must be deleted after the copy.
-                IntPtr pTemp2 = bTemp.GetHbitmap();
-                IntPtr pTree = WIN32.SelectObject(pTmp, pTemp2);
+                IntPtr pKujutis = bTemp.GetHbitmap();
+                IntPtr pVana = WIN32.SelectObject(pTmp, pKujutis);
                 WIN32.BitBlt(
                     hDC, ptTemp.X, ptTemp.Y, m_cSuurus.Width, m_cSuurus.Height,
                         pTmp, 0, 0, WIN32.TernaryRasterOperations.SRCCOPY);
                 // The old bitmap is reselected before the DC is deleted, so the selected bitmap
                 // can be freed.
-                WIN32.SelectObject(pTmp, pTree);
+                WIN32.SelectObject(pTmp, pVana);
                 WIN32.DeleteDC(pTmp);
-                WIN32.DeleteObject(pTemp2);
+                WIN32.DeleteObject(pKujutis);
                 bTemp.Dispose();
             }
             else
             {
-                // Titsistame kujutise
+                // Skaleerime kujutise
                 Bitmap bTemp = new Bitmap(
                     this.m_cSuurus.Width,
                     this.m_cSuurus.Height);
@@ -116,14 +116,14 @@ namespace CNotepad.tekst
 
                 // Joonistame selle
                 IntPtr pTmp = WIN32.CreateCompatibleDC(hDC);
-                IntPtr pTemp2 = bTemp.GetHbitmap();
-                IntPtr pTree = WIN32.SelectObject(pTmp, pTemp2);
+                IntPtr pKujutis = bTemp.GetHbitmap();
+                IntPtr pVana = WIN32.SelectObject(pTmp, pKujutis);
                 WIN32.BitBlt(
                     hDC, ptTemp.X, ptTemp.Y, m_cSuurus.Width, m_cSuurus.Height,
                         pTmp, 0, 0, WIN32.TernaryRasterOperations.SRCCOPY);
-                WIN32.SelectObject(pTmp, pTree);
+                WIN32.SelectObject(pTmp, pVana);
                 WIN32.DeleteDC(pTmp);
-                WIN32.DeleteObject(pTemp2);
+                WIN32.DeleteObject(pKujutis);
                 bTemp.Dispose();
             }
         }
