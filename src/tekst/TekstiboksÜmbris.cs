@@ -284,12 +284,12 @@ namespace CNotepad.tekst
                         // screen.
                         int nElemendiRida = TooValitudElemendiRida();
                         int nUusElemendiRida = 0;
-                        int nÜleSonaKõrgus = 0;
+                        int nRidadeKõrgus = 0;
                         for (int r = nElemendiRida; r >= 0; r--)
                         {
-                            nÜleSonaKõrgus += m_arrRIDA[r].m_nKõrgus;
+                            nRidadeKõrgus += m_arrRIDA[r].m_nKõrgus;
                             nUusElemendiRida = r;
-                            if (nÜleSonaKõrgus > m_cVaade.ClientSize.Height)
+                            if (nRidadeKõrgus > m_cVaade.ClientSize.Height)
                             {
                                 break;
                             }
@@ -344,12 +344,12 @@ namespace CNotepad.tekst
                     {
                         int nElemendiRida = TooValitudElemendiRida();
                         int nUusElemendiRida = 0;
-                        int nÜleSonaKõrgus = 0;
+                        int nRidadeKõrgus = 0;
                         for (int r = nElemendiRida; r < m_arrRIDA.Count; r++)
                         {
-                            nÜleSonaKõrgus += m_arrRIDA[r].m_nKõrgus;
+                            nRidadeKõrgus += m_arrRIDA[r].m_nKõrgus;
                             nUusElemendiRida = r;
-                            if (nÜleSonaKõrgus > m_cVaade.ClientSize.Height)
+                            if (nRidadeKõrgus > m_cVaade.ClientSize.Height)
                             {
                                 break;
                             }
@@ -730,10 +730,10 @@ namespace CNotepad.tekst
         public void Joonista(System.Drawing.Graphics g)
         {
             IntPtr hdc = g.GetHdc();
-            IntPtr cHpintel = WIN32.CreateSolidBrush(ColorTranslator.ToWin32(SystemColors.Window));
+            IntPtr hPintsel = WIN32.CreateSolidBrush(ColorTranslator.ToWin32(SystemColors.Window));
             WIN32.RECT cRect = new WIN32.RECT(m_cVaade.ClientRectangle);
-            WIN32.FillRect(hdc, ref cRect, cHpintel);
-            WIN32.DeleteObject(cHpintel);
+            WIN32.FillRect(hdc, ref cRect, hPintsel);
+            WIN32.DeleteObject(hPintsel);
             int nAlgus = m_nKursor < m_nShiftKursor ? m_nKursor : m_nShiftKursor;
             int nLõpp = m_nKursor > m_nShiftKursor ? m_nKursor : m_nShiftKursor;
             Rectangle cVaatesuurus = m_cVaade.ClientRectangle;
@@ -864,13 +864,13 @@ namespace CNotepad.tekst
             int nKursorAlus = 0;
             int nRidaKõrgus = 0;
             Size cSuurus = new Size(0, 0);
-            int esiletõstRida = 0;
-            int esiletõstRidasVeerg = 0;
+            int nKursoriRida = 0;
+            int nKursoriVeerg = 0;
             // Element, mille koordinaatidele jääb kursor
-            ELEMENT esiletõstKursoriAlusElement = null;
-            PARAGRAAF esiletõstKursoriAlusParagraaf = null;
+            ELEMENT cKursoriElement = null;
+            PARAGRAAF cKursoriParagraaf = null;
             // Leia kursori koordinaadid: 
-            // 1) Arvuta toksboksi suurus, mis vajalik kõigi elementide näitamiseks ning 
+            // 1) Arvuta tekstiboksi suurus, mis vajalik kõigi elementide näitamiseks ning 
             // 2) Leia kursori koordinaadid.
             for (int r = 0; r < m_arrRIDA.Count; r++)
             {
@@ -885,10 +885,10 @@ namespace CNotepad.tekst
                     if (m_nKursor == nKursorAlus)
                     {
                         cKursoriSuurus = new Rectangle(cElement.m_ptPositsioon.X, nRidaKõrgus, cElement.m_cSuurus.Width, cRida.m_nKõrgus);
-                        esiletõstKursoriAlusElement = cElement;
-                        esiletõstKursoriAlusParagraaf = cRida.m_PARAGRAAF;
-                        esiletõstRida = r + 1;
-                        esiletõstRidasVeerg = e + 1;
+                        cKursoriElement = cElement;
+                        cKursoriParagraaf = cRida.m_PARAGRAAF;
+                        nKursoriRida = r + 1;
+                        nKursoriVeerg = e + 1;
                     }
                     nKursorAlus++;
                 }
@@ -947,7 +947,7 @@ namespace CNotepad.tekst
                 // This dereferences the element under the cursor. It relies on the document always
                 // holding at least one element and on the cursor being within 0 .. element count -
                 // 1.
-                m_cDokument.m_cRaam.SätiRibad(m_arrTAGASIVÕTMAmiinus.Count != 0, m_arrUUESTITEGEMAmiinus.Count != 0, m_nKursor != m_nShiftKursor, m_nKursor != m_nShiftKursor, Clipboard.ContainsData("NOTE") || Clipboard.ContainsText() || Clipboard.ContainsImage(), esiletõstKursoriAlusElement, esiletõstKursoriAlusParagraaf, esiletõstRida, esiletõstRidasVeerg, esiletõstKursoriAlusElement.GetType() == typeof(ELPILT));
+                m_cDokument.m_cRaam.SätiRibad(m_arrTAGASIVÕTMAmiinus.Count != 0, m_arrUUESTITEGEMAmiinus.Count != 0, m_nKursor != m_nShiftKursor, m_nKursor != m_nShiftKursor, Clipboard.ContainsData("NOTE") || Clipboard.ContainsText() || Clipboard.ContainsImage(), cKursoriElement, cKursoriParagraaf, nKursoriRida, nKursoriVeerg, cKursoriElement.GetType() == typeof(ELPILT));
             }
         }
         /// <summary>
@@ -1359,8 +1359,8 @@ namespace CNotepad.tekst
             // This cache covers codes 0-255 only and lasts for a single paste. A repeated
             // character reuses the first measured one's size fields instead of calling
             // ArvutaSuurus again.
-            bool[] bSõnumid = new bool[256];
-            ELMÄRK[] m_arrMärk = new ELMÄRK[256];
+            bool[] bMõõdetud = new bool[256];
+            ELMÄRK[] arrMärk = new ELMÄRK[256];
             if (Clipboard.ContainsData("NOTE"))
             {
                 KoopiaMiinus("Kleepimine");
@@ -1390,15 +1390,15 @@ namespace CNotepad.tekst
                                     // paragraph.
                                     if (cChar == '\n')
                                     {
-                                        ELEMENT lõpudevaheleelement = cParals.m_arrELEMENT[nKoht];
+                                        ELEMENT cElement = cParals.m_arrELEMENT[nKoht];
                                         PARAGRAAF cPlõpp = new PARAGRAAF();
                                         cPlõpp.m_bMurraRida = cParals.m_bMurraRida;
                                         cPlõpp.m_Joondus = cParals.m_Joondus;
                                         cPlõpp.m_arrELEMENT.AddRange(cParals.m_arrELEMENT.GetRange(nKoht, cParals.m_arrELEMENT.Count - nKoht));
                                         cParals.m_arrELEMENT.RemoveRange(nKoht, cParals.m_arrELEMENT.Count - nKoht);
                                         ELENTER cEnter = new ELENTER();
-                                        cEnter.m_KIRI = (KIRI)lõpudevaheleelement.m_KIRI.Clone();
-                                        cEnter.m_nEsiletõst = lõpudevaheleelement.m_nEsiletõst;
+                                        cEnter.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                                        cEnter.m_nEsiletõst = cElement.m_nEsiletõst;
                                         cEnter.ArvutaSuurus(m_nSuum);
                                         cParals.m_arrELEMENT.Add(cEnter);
                                         m_arrPARAGRAAF.Insert(nKohtParagraaf + 1, cPlõpp);
@@ -1419,10 +1419,10 @@ namespace CNotepad.tekst
                                     }
                                     else if (cChar == '\t')
                                     {
-                                        ELEMENT tabinevaeelement = cParals.m_arrELEMENT[nKoht];
+                                        ELEMENT cElement = cParals.m_arrELEMENT[nKoht];
                                         ELTAB cTab = new ELTAB();
-                                        cTab.m_KIRI = (KIRI)tabinevaeelement.m_KIRI.Clone();
-                                        cTab.m_nEsiletõst = tabinevaeelement.m_nEsiletõst;
+                                        cTab.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                                        cTab.m_nEsiletõst = cElement.m_nEsiletõst;
                                         cTab.ArvutaSuurus(m_nSuum);
                                         cParals.m_arrELEMENT.Insert(nKoht, cTab);
                                         nKoht++;
@@ -1430,29 +1430,29 @@ namespace CNotepad.tekst
                                     }
                                     else
                                     {
-                                        ELEMENT sellenumbrevaheleelement = cParals.m_arrELEMENT[nKoht];
+                                        ELEMENT cElement = cParals.m_arrELEMENT[nKoht];
                                         ELMÄRK cMärk = new ELMÄRK();
                                         cMärk.m_sMärk = cChar;
-                                        cMärk.m_KIRI = (KIRI)sellenumbrevaheleelement.m_KIRI.Clone();
-                                        cMärk.m_nEsiletõst = sellenumbrevaheleelement.m_nEsiletõst;
+                                        cMärk.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                                        cMärk.m_nEsiletõst = cElement.m_nEsiletõst;
                                         if (cChar <= 255)
                                         {
-                                            if (bSõnumid[cChar] == false)
+                                            if (bMõõdetud[cChar] == false)
                                             {
                                                 cMärk.ArvutaSuurus(m_nSuum);
-                                                m_arrMärk[cChar] = new ELMÄRK();
-                                                m_arrMärk[cChar].m_cSuurus = cMärk.m_cSuurus;
-                                                m_arrMärk[cChar].m_nTõus = cMärk.m_nTõus;
-                                                m_arrMärk[cChar].m_nLaius = cMärk.m_nLaius;
-                                                m_arrMärk[cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
-                                                bSõnumid[cChar] = true;
+                                                arrMärk[cChar] = new ELMÄRK();
+                                                arrMärk[cChar].m_cSuurus = cMärk.m_cSuurus;
+                                                arrMärk[cChar].m_nTõus = cMärk.m_nTõus;
+                                                arrMärk[cChar].m_nLaius = cMärk.m_nLaius;
+                                                arrMärk[cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
+                                                bMõõdetud[cChar] = true;
                                             }
                                             else
                                             {
-                                                cMärk.m_cSuurus = m_arrMärk[cChar].m_cSuurus;
-                                                cMärk.m_nTõus = m_arrMärk[cChar].m_nTõus;
-                                                cMärk.m_nLaius = m_arrMärk[cChar].m_nLaius;
-                                                cMärk.m_nIndeksKõrgus = m_arrMärk[cChar].m_nIndeksKõrgus;
+                                                cMärk.m_cSuurus = arrMärk[cChar].m_cSuurus;
+                                                cMärk.m_nTõus = arrMärk[cChar].m_nTõus;
+                                                cMärk.m_nLaius = arrMärk[cChar].m_nLaius;
+                                                cMärk.m_nIndeksKõrgus = arrMärk[cChar].m_nIndeksKõrgus;
                                             }
                                         }
                                         else
@@ -1471,11 +1471,11 @@ namespace CNotepad.tekst
                                     Graphics g = Graphics.FromImage(pilt2);
                                     g.DrawImage(img, new Point(0, 0));
                                     g.Dispose();
-                                    ELEMENT pildieeleelement = cParals.m_arrELEMENT[nKoht];
+                                    ELEMENT cElement = cParals.m_arrELEMENT[nKoht];
                                     ELPILT cPilt = new ELPILT();
                                     cPilt.m_bmKujutis = pilt2;
-                                    cPilt.m_KIRI = (KIRI)pildieeleelement.m_KIRI.Clone();
-                                    cPilt.m_nEsiletõst = pildieeleelement.m_nEsiletõst;
+                                    cPilt.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                                    cPilt.m_nEsiletõst = cElement.m_nEsiletõst;
                                     cPilt.ArvutaSuurus(m_nSuum);
                                     cParals.m_arrELEMENT.Insert(nKoht, cPilt);
                                     nKoht++;
@@ -1515,15 +1515,15 @@ namespace CNotepad.tekst
                                 char cChar = sLõikelauda[ry];
                                 if (cChar == '\n')
                                 {
-                                    ELEMENT lõpudevaheleelement = cParals.m_arrELEMENT[nKoht];
+                                    ELEMENT cElement = cParals.m_arrELEMENT[nKoht];
                                     PARAGRAAF cPlõpp = new PARAGRAAF();
                                     cPlõpp.m_bMurraRida = cParals.m_bMurraRida;
                                     cPlõpp.m_Joondus = cParals.m_Joondus;
                                     cPlõpp.m_arrELEMENT.AddRange(cParals.m_arrELEMENT.GetRange(nKoht, cParals.m_arrELEMENT.Count - nKoht));
                                     cParals.m_arrELEMENT.RemoveRange(nKoht, cParals.m_arrELEMENT.Count - nKoht);
                                     ELENTER cEnter = new ELENTER();
-                                    cEnter.m_KIRI = (KIRI)lõpudevaheleelement.m_KIRI.Clone();
-                                    cEnter.m_nEsiletõst = lõpudevaheleelement.m_nEsiletõst;
+                                    cEnter.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                                    cEnter.m_nEsiletõst = cElement.m_nEsiletõst;
                                     cEnter.ArvutaSuurus(m_nSuum);
                                     cParals.m_arrELEMENT.Add(cEnter);
                                     m_arrPARAGRAAF.Insert(nKohtParagraaf + 1, cPlõpp);
@@ -1544,10 +1544,10 @@ namespace CNotepad.tekst
                                 }
                                 else if (cChar == '\t')
                                 {
-                                    ELEMENT tabinevaeelement = cParals.m_arrELEMENT[nKoht];
+                                    ELEMENT cElement = cParals.m_arrELEMENT[nKoht];
                                     ELTAB cTab = new ELTAB();
-                                    cTab.m_KIRI = (KIRI)tabinevaeelement.m_KIRI.Clone();
-                                    cTab.m_nEsiletõst = tabinevaeelement.m_nEsiletõst;
+                                    cTab.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                                    cTab.m_nEsiletõst = cElement.m_nEsiletõst;
                                     cTab.ArvutaSuurus(m_nSuum);
                                     cParals.m_arrELEMENT.Insert(nKoht, cTab);
                                     nKoht++;
@@ -1555,29 +1555,29 @@ namespace CNotepad.tekst
                                 }
                                 else
                                 {
-                                    ELEMENT sellenumbrevaheleelement = cParals.m_arrELEMENT[nKoht];
+                                    ELEMENT cElement = cParals.m_arrELEMENT[nKoht];
                                     ELMÄRK cMärk = new ELMÄRK();
                                     cMärk.m_sMärk = cChar;
-                                    cMärk.m_KIRI = (KIRI)sellenumbrevaheleelement.m_KIRI.Clone();
-                                    cMärk.m_nEsiletõst = sellenumbrevaheleelement.m_nEsiletõst;
+                                    cMärk.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                                    cMärk.m_nEsiletõst = cElement.m_nEsiletõst;
                                     if (cChar <= 255)
                                     {
-                                        if (bSõnumid[cChar] == false)
+                                        if (bMõõdetud[cChar] == false)
                                         {
                                             cMärk.ArvutaSuurus(m_nSuum);
-                                            m_arrMärk[cChar] = new ELMÄRK();
-                                            m_arrMärk[cChar].m_cSuurus = cMärk.m_cSuurus;
-                                            m_arrMärk[cChar].m_nTõus = cMärk.m_nTõus;
-                                            m_arrMärk[cChar].m_nLaius = cMärk.m_nLaius;
-                                            m_arrMärk[cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
-                                            bSõnumid[cChar] = true;
+                                            arrMärk[cChar] = new ELMÄRK();
+                                            arrMärk[cChar].m_cSuurus = cMärk.m_cSuurus;
+                                            arrMärk[cChar].m_nTõus = cMärk.m_nTõus;
+                                            arrMärk[cChar].m_nLaius = cMärk.m_nLaius;
+                                            arrMärk[cChar].m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
+                                            bMõõdetud[cChar] = true;
                                         }
                                         else
                                         {
-                                            cMärk.m_cSuurus = m_arrMärk[cChar].m_cSuurus;
-                                            cMärk.m_nTõus = m_arrMärk[cChar].m_nTõus;
-                                            cMärk.m_nLaius = m_arrMärk[cChar].m_nLaius;
-                                            cMärk.m_nIndeksKõrgus = m_arrMärk[cChar].m_nIndeksKõrgus;
+                                            cMärk.m_cSuurus = arrMärk[cChar].m_cSuurus;
+                                            cMärk.m_nTõus = arrMärk[cChar].m_nTõus;
+                                            cMärk.m_nLaius = arrMärk[cChar].m_nLaius;
+                                            cMärk.m_nIndeksKõrgus = arrMärk[cChar].m_nIndeksKõrgus;
                                         }
                                     }
                                     else
@@ -1621,11 +1621,11 @@ namespace CNotepad.tekst
                             g.DrawImage(pilt1, new Point(0, 0));
                             g.Dispose();
                             pilt1.Dispose();
-                            ELEMENT piltieleelement = cParagraaf.m_arrELEMENT[rr];
+                            ELEMENT cElement = cParagraaf.m_arrELEMENT[rr];
                             ELPILT cPilt = new ELPILT();
                             cPilt.m_bmKujutis = pilt2;
-                            cPilt.m_KIRI = (KIRI)piltieleelement.m_KIRI.Clone();
-                            cPilt.m_nEsiletõst = piltieleelement.m_nEsiletõst;
+                            cPilt.m_KIRI = (KIRI)cElement.m_KIRI.Clone();
+                            cPilt.m_nEsiletõst = cElement.m_nEsiletõst;
                             cPilt.ArvutaSuurus(m_nSuum);
                             cParagraaf.m_arrELEMENT.Insert(rr, cPilt);
                         }
@@ -1754,8 +1754,8 @@ namespace CNotepad.tekst
                             n1 = nUus;
                             for (int j = rr - 1; j >= 0; j--)
                             {
-                                ELEMENT cElemendid = cRida.m_arrELEMENT[j];
-                                if (cElemendid.GetType() == typeof(ELMÄRK) && (cElemendid as ELMÄRK).m_sMärk == ' ' || cElemendid.GetType() == typeof(ELTAB))
+                                ELEMENT cElement = cRida.m_arrELEMENT[j];
+                                if (cElement.GetType() == typeof(ELMÄRK) && (cElement as ELMÄRK).m_sMärk == ' ' || cElement.GetType() == typeof(ELTAB))
                                 {
                                     n1 = nUus + j + 1;
                                     break;
@@ -1766,8 +1766,8 @@ namespace CNotepad.tekst
                             n2 = nUus + cRida.m_arrELEMENT.Count - 1;
                             for (int k = rr + 1; k < cRida.m_arrELEMENT.Count; k++)
                             {
-                                ELEMENT cElemendid = cRida.m_arrELEMENT[k];
-                                if (cElemendid.GetType() == typeof(ELMÄRK) && (cElemendid as ELMÄRK).m_sMärk == ' ' || cElemendid.GetType() == typeof(ELTAB))
+                                ELEMENT cElement = cRida.m_arrELEMENT[k];
+                                if (cElement.GetType() == typeof(ELMÄRK) && (cElement as ELMÄRK).m_sMärk == ' ' || cElement.GetType() == typeof(ELTAB))
                                 {
                                     n2 = nUus + k;
                                     break;
@@ -1991,7 +1991,7 @@ namespace CNotepad.tekst
                             cMärk.m_sMärk = (char)int.Parse(sLoetud.Substring(n + 1, 5));
                             cMärk.m_KIRI = (KIRI)cKiri.Clone();
                             cMärk.m_nEsiletõst = nEsiletõst;
-                            // Otsime, kas selle märgi jaoks on juba olemas halda somi.
+                            // Otsime, kas selle märgi suurus on juba mõõdetud.
                             bool bLeiti = false;
                             for (int rr = 0; rr < arrMärgid.Count; rr++)
                             {
@@ -2041,9 +2041,9 @@ namespace CNotepad.tekst
                         {
                             ELPILT cPilt = new ELPILT();
                             string sPilt = sLoetud.Substring(n + 1, sLoetud.IndexOf('\x0006', n + 1) - (n + 1));
-                            byte[] aBinaarUtf8 = Convert.FromBase64String(sPilt);
-                            MemoryStream ms = new System.IO.MemoryStream(aBinaarUtf8, 0, aBinaarUtf8.Length);
-                            ms.Write(aBinaarUtf8, 0, aBinaarUtf8.Length);
+                            byte[] aBaidid = Convert.FromBase64String(sPilt);
+                            MemoryStream ms = new System.IO.MemoryStream(aBaidid, 0, aBaidid.Length);
+                            ms.Write(aBaidid, 0, aBaidid.Length);
                             System.Drawing.Image img = System.Drawing.Image.FromStream(ms, true);
                             System.Drawing.Bitmap pilt = new System.Drawing.Bitmap(img.Width, img.Height);
                             System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(pilt);
@@ -2396,7 +2396,7 @@ namespace CNotepad.tekst
         public void VormindaKiriPaks()
         {
             ELEMENT cElement = TooValitudElement();
-            bool bLähteritõmmatud = !cElement.m_KIRI.m_bPaks;
+            bool bPaksTõmmatud = !cElement.m_KIRI.m_bPaks;
             KoopiaMiinus("Vormindamine");
             int nAlgus, nLõpp;
             TooValitudIndeksid(out nAlgus, out nLõpp);
@@ -2409,7 +2409,7 @@ namespace CNotepad.tekst
                     if (nAlgus <= nKursor && nLõpp > nKursor)
                     {
                         ELEMENT cElement1 = cParagraaf.m_arrELEMENT[rr];
-                        cElement1.m_KIRI.m_bPaks = bLähteritõmmatud;
+                        cElement1.m_KIRI.m_bPaks = bPaksTõmmatud;
                         if (cElement1.GetType() == typeof(ELMÄRK))
                         {
                             ((ELMÄRK)cElement1).ArvutaSuurus(m_nSuum);
@@ -2689,12 +2689,12 @@ namespace CNotepad.tekst
         public void VormindaParagraaf()
         {
             PARAGRAAF cParagraaf = TooValitudParagraaf();
-            CNotepad.dialoog.LõikDlg cPL = new dialoog.LõikDlg(cParagraaf);
-            if (cPL.ShowDialog() == DialogResult.OK)
+            CNotepad.dialoog.LõikDlg cLõikDlg = new dialoog.LõikDlg(cParagraaf);
+            if (cLõikDlg.ShowDialog() == DialogResult.OK)
             {
-                SätiParagraaf(cPL.Joondus, cPL.Reamurdmine);
+                SätiParagraaf(cLõikDlg.Joondus, cLõikDlg.Reamurdmine);
             }
-            cPL.Dispose();
+            cLõikDlg.Dispose();
             Focus();
         }
         public void VaadeSuumi()
@@ -2725,7 +2725,7 @@ namespace CNotepad.tekst
                     if (cElement.GetType() == typeof(ELMÄRK))
                     {
                         // Otsi, kas sama märk ja kiri ei ole juba varem arvutatud
-                        bool bReastatud = false;
+                        bool bLeiti = false;
                         for (int e = 0; e < arrMärgid.Count; e++)
                         {
                             ELMÄRK cMärk = arrMärgid[e];
@@ -2735,10 +2735,10 @@ namespace CNotepad.tekst
                                 ((ELMÄRK)cElement).m_nLaius = cMärk.m_nLaius;
                                 ((ELMÄRK)cElement).m_nTõus = cMärk.m_nTõus;
                                 ((ELMÄRK)cElement).m_nIndeksKõrgus = cMärk.m_nIndeksKõrgus;
-                                bReastatud = true;
+                                bLeiti = true;
                             }
                         }
-                        if (bReastatud == false)
+                        if (bLeiti == false)
                         {
                             ((ELMÄRK)cElement).ArvutaSuurus(nSuum);
                             arrMärgid.Add((ELMÄRK)cElement);
@@ -2795,7 +2795,7 @@ namespace CNotepad.tekst
             }
             while (true)
             {
-                int nLeht = -1;
+                int nLeitud = -1;
                 while (true)
                 {
                     if (nKohtaAlates > sTekst.Length - 1)
@@ -2806,18 +2806,18 @@ namespace CNotepad.tekst
                     {
                         if (bSamadTähed)
                         {
-                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.Ordinal);
+                            nLeitud = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.Ordinal);
                         }
                         else
                         {
-                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.OrdinalIgnoreCase);
+                            nLeitud = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.OrdinalIgnoreCase);
                         }
                     }
                     catch
                     {
-                        nLeht = -1;
+                        nLeitud = -1;
                     }
-                    if (nLeht != -1)
+                    if (nLeitud != -1)
                     {
                         // A whole-word match needs a space, ¶ or the start of text before it, and a
                         // space or ¶ after it. The after check is skipped when the match sits at
@@ -2825,17 +2825,17 @@ namespace CNotepad.tekst
                         if (bTervesõna)
                         {
                             bool bEel = true;
-                            if (nLeht > 0)
+                            if (nLeitud > 0)
                             {
-                                if (sTekst[nLeht - 1] != ' ' && sTekst[nLeht - 1] != '¶')
+                                if (sTekst[nLeitud - 1] != ' ' && sTekst[nLeitud - 1] != '¶')
                                 {
                                     bEel = false;
                                 }
                             }
                             bool bJärel = true;
-                            if (nLeht + strOtsitav.Length + 1 < sTekst.Length)
+                            if (nLeitud + strOtsitav.Length + 1 < sTekst.Length)
                             {
-                                if (sTekst[nLeht + strOtsitav.Length] != '¶' && sTekst[nLeht + strOtsitav.Length] != ' ')
+                                if (sTekst[nLeitud + strOtsitav.Length] != '¶' && sTekst[nLeitud + strOtsitav.Length] != ' ')
                                 {
                                     bJärel = false;
                                 }
@@ -2846,7 +2846,7 @@ namespace CNotepad.tekst
                             }
                             else
                             {
-                                nKohtaAlates = nLeht;
+                                nKohtaAlates = nLeitud;
                             }
                         }
                         else
@@ -2860,7 +2860,7 @@ namespace CNotepad.tekst
                     }
                     nKohtaAlates++;
                 }
-                if (nLeht != -1)
+                if (nLeitud != -1)
                 {
                     // One undo pair wraps all replacements. The before snapshot is taken only at
                     // the first match.
@@ -2869,8 +2869,8 @@ namespace CNotepad.tekst
                         KoopiaMiinus("Asendamine");
                     }
                     nLeidsid++;
-                    int nEsimene = nLeht;
-                    int nTeine = nLeht + strOtsitav.Length;
+                    int nEsimene = nLeitud;
+                    int nTeine = nLeitud + strOtsitav.Length;
                     int nKoht = 0;
                     for (int rr = 0; rr < m_arrPARAGRAAF.Count; rr++)
                     {
@@ -2879,14 +2879,14 @@ namespace CNotepad.tekst
                         {
                             if (nKoht == nEsimene)
                             {
-                                KIRI cKiri2 = (KIRI)cParagraaf.m_arrELEMENT[rrr].m_KIRI.Clone();
+                                KIRI cKiri = (KIRI)cParagraaf.m_arrELEMENT[rrr].m_KIRI.Clone();
                                 int nEsiletõst = cParagraaf.m_arrELEMENT[rrr].m_nEsiletõst;
                                 cParagraaf.m_arrELEMENT.RemoveRange(rrr, strOtsitav.Length);
                                 for (int y = 0; y < strAsendaMilleks.Length; y++)
                                 {
                                     ELMÄRK cMärk = new ELMÄRK();
                                     cMärk.m_sMärk = strAsendaMilleks[y];
-                                    cMärk.m_KIRI = (KIRI)cKiri2.Clone();
+                                    cMärk.m_KIRI = (KIRI)cKiri.Clone();
                                     cMärk.m_nEsiletõst = nEsiletõst;
                                     cMärk.ArvutaSuurus(m_nSuum);
                                     cParagraaf.m_arrELEMENT.Insert(rrr + y, cMärk);
@@ -2986,14 +2986,14 @@ namespace CNotepad.tekst
                         if (i == n1)
                         {
                             KoopiaMiinus("Asendamine");
-                            KIRI cKiri2 = (KIRI)cParagraaf.m_arrELEMENT[rr].m_KIRI.Clone();
+                            KIRI cKiri = (KIRI)cParagraaf.m_arrELEMENT[rr].m_KIRI.Clone();
                             int nEsiletõst = cParagraaf.m_arrELEMENT[rr].m_nEsiletõst;
                             cParagraaf.m_arrELEMENT.RemoveRange(rr, strOtsitav.Length);
                             for (int y = 0; y < strAsendaMilleks.Length; y++)
                             {
                                 ELMÄRK cMärk = new ELMÄRK();
                                 cMärk.m_sMärk = strAsendaMilleks[y];
-                                cMärk.m_KIRI = (KIRI)cKiri2.Clone();
+                                cMärk.m_KIRI = (KIRI)cKiri.Clone();
                                 cMärk.m_nEsiletõst = nEsiletõst;
                                 cMärk.ArvutaSuurus(m_nSuum);
                                 cParagraaf.m_arrELEMENT.Insert(rr + y, cMärk);
@@ -3042,7 +3042,7 @@ namespace CNotepad.tekst
             }
             // Otsimine. 
             int nKohtaAlates = m_nKursor;
-            int nLeht = -1;
+            int nLeitud = -1;
             while (true)
             {
                 if (nKohtaAlates > sTekst.Length - 1)
@@ -3053,33 +3053,33 @@ namespace CNotepad.tekst
                 {
                     if (bSamadTähed)
                     {
-                        nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.Ordinal);
+                        nLeitud = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.Ordinal);
                     }
                     else
                     {
-                        nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.OrdinalIgnoreCase);
+                        nLeitud = sTekst.IndexOf(strOtsitav, nKohtaAlates, sTekst.Length - nKohtaAlates, System.StringComparison.OrdinalIgnoreCase);
                     }
                 }
                 catch
                 {
-                    nLeht = -1;
+                    nLeitud = -1;
                 }
-                if (nLeht != -1)
+                if (nLeitud != -1)
                 {
                     if (bTervesõna)
                     {
                         bool bEel = true;
-                        if (nLeht > 0)
+                        if (nLeitud > 0)
                         {
-                            if (sTekst[nLeht - 1] != ' ' && sTekst[nLeht - 1] != '¶')
+                            if (sTekst[nLeitud - 1] != ' ' && sTekst[nLeitud - 1] != '¶')
                             {
                                 bEel = false;
                             }
                         }
                         bool bJärel = true;
-                        if (nLeht + strOtsitav.Length + 1 < sTekst.Length)
+                        if (nLeitud + strOtsitav.Length + 1 < sTekst.Length)
                         {
-                            if (sTekst[nLeht + strOtsitav.Length] != '¶' && sTekst[nLeht + strOtsitav.Length] != ' ')
+                            if (sTekst[nLeitud + strOtsitav.Length] != '¶' && sTekst[nLeitud + strOtsitav.Length] != ' ')
                             {
                                 bJärel = false;
                             }
@@ -3090,7 +3090,7 @@ namespace CNotepad.tekst
                         }
                         else
                         {
-                            nKohtaAlates = nLeht;
+                            nKohtaAlates = nLeitud;
                         }
                     }
                     else
@@ -3105,10 +3105,10 @@ namespace CNotepad.tekst
                 nKohtaAlates++;
             }
             // The match is selected with the anchor at its start and the cursor just after it.
-            if (nLeht != -1)
+            if (nLeitud != -1)
             {
-                m_nKursor = nLeht + strOtsitav.Length;
-                m_nShiftKursor = nLeht;
+                m_nKursor = nLeitud + strOtsitav.Length;
+                m_nShiftKursor = nLeitud;
                 Värskenda(true, true, false);
                 return;
             }
@@ -3116,7 +3116,7 @@ namespace CNotepad.tekst
             {
                 // Otsing ringi.
                 nKohtaAlates = 0;
-                nLeht = -1;
+                nLeitud = -1;
                 while (true)
                 {
                     if (nKohtaAlates > m_nKursor)
@@ -3127,33 +3127,33 @@ namespace CNotepad.tekst
                     {
                         if (bSamadTähed)
                         {
-                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, ((m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length) - nKohtaAlates, System.StringComparison.Ordinal);
+                            nLeitud = sTekst.IndexOf(strOtsitav, nKohtaAlates, ((m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length) - nKohtaAlates, System.StringComparison.Ordinal);
                         }
                         else
                         {
-                            nLeht = sTekst.IndexOf(strOtsitav, nKohtaAlates, ((m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length) - nKohtaAlates, System.StringComparison.OrdinalIgnoreCase);
+                            nLeitud = sTekst.IndexOf(strOtsitav, nKohtaAlates, ((m_nKursor + strOtsitav.Length > sTekst.Length) ? sTekst.Length : m_nKursor + strOtsitav.Length) - nKohtaAlates, System.StringComparison.OrdinalIgnoreCase);
                         }
                     }
                     catch
                     {
-                        nLeht = -1;
+                        nLeitud = -1;
                     }
-                    if (nLeht != -1)
+                    if (nLeitud != -1)
                     {
                         if (bTervesõna)
                         {
                             bool bEel = true;
-                            if (nLeht > 0)
+                            if (nLeitud > 0)
                             {
-                                if (sTekst[nLeht - 1] != ' ' && sTekst[nLeht - 1] != '¶')
+                                if (sTekst[nLeitud - 1] != ' ' && sTekst[nLeitud - 1] != '¶')
                                 {
                                     bEel = false;
                                 }
                             }
                             bool bJärel = true;
-                            if (nLeht + strOtsitav.Length + 1 < sTekst.Length)
+                            if (nLeitud + strOtsitav.Length + 1 < sTekst.Length)
                             {
-                                if (sTekst[nLeht + strOtsitav.Length] != '¶' && sTekst[nLeht + strOtsitav.Length] != ' ')
+                                if (sTekst[nLeitud + strOtsitav.Length] != '¶' && sTekst[nLeitud + strOtsitav.Length] != ' ')
                                 {
                                     bJärel = false;
                                 }
@@ -3164,7 +3164,7 @@ namespace CNotepad.tekst
                             }
                             else
                             {
-                                nKohtaAlates = nLeht;
+                                nKohtaAlates = nLeitud;
                             }
                         }
                         else
@@ -3178,10 +3178,10 @@ namespace CNotepad.tekst
                     }
                     nKohtaAlates++;
                 }
-                if (nLeht != -1)
+                if (nLeitud != -1)
                 {
-                    m_nKursor = nLeht + strOtsitav.Length;
-                    m_nShiftKursor = nLeht;
+                    m_nKursor = nLeitud + strOtsitav.Length;
+                    m_nShiftKursor = nLeitud;
                     Värskenda(true, true, false);
                 }
                 else MessageBox.Show("Midagi ei leidnud.");
